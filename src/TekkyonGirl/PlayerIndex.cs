@@ -5,52 +5,6 @@ using Microsoft.Xna.Framework.Input;
 
 namespace  TekkyonGirl
 {
-    #region 設定用列挙型定義
-
-    public enum CTRL
-    {
-        DUP,        //十字カーソルのUP
-        DDOWN,      //十字カーソルのDOWN
-        DLEFT,      //十字カーソルのLEFT
-        DRIGHT,     //十字カーソルのRIGHT
-        START,      //STARTボタン
-        BACK,       //BACKボタン
-        LSTICK,     //左スティック押込み
-        RSTICK,     //右スティック押込み
-        LTRIGGER,   //左トリガー(デジタルで使用)
-        RTRIGGER,   //右トリガー(デジタルで使用)
-        LSHOULDER,  //左ショルダー
-        RSHOULDER,  //右ショルダー
-        A,          //Aボタン
-        B,          //Bボタン
-        X,          //Xボタン
-        Y           //Yボタン
-    };
-
-    //アナログ
-    public enum CTRL_ANALOG
-    {
-        LEFT_HORIZONTAL,      //左スティックHORIZONTAL値
-        LEFT_VERTICAL,        //左スティックVERTICAL値
-        RIGHT_HORIZONTAL,     //右スティックHORIZONTAL値
-        RIGHT_VERTICAL,       //右スティックVERTICAL値
-        LEFT_TRIGGER,         //左トリガー値
-        RIGHT_TRIGGER         //右トリガー値
-    };
-
-    // 操作機器　大きい方が優先的に参照される
-    public enum CTRL_DEVICE
-    {
-        NOTHING,
-        KEYBOARD,
-        PAD1,
-        PAD2,
-        PAD3,
-        PAD4
-    };
-
-    #endregion //設定用列挙型定義
-
     /// <summary>
     /// CKeyDataから移植、プレイヤーごとのキーの状態
     /// </summary>
@@ -137,23 +91,23 @@ namespace  TekkyonGirl
                     }
 
 					//アナログ========================================
-					fAnalog[(int)CTRL_ANALOG.LEFT_HORIZONTAL] = GState.ThumbSticks.Left.X;
-                    fAnalog[(int)CTRL_ANALOG.LEFT_VERTICAL] = -GState.ThumbSticks.Left.Y;
-                    fAnalog[(int)CTRL_ANALOG.RIGHT_HORIZONTAL] = GState.ThumbSticks.Right.X;
-                    fAnalog[(int)CTRL_ANALOG.RIGHT_VERTICAL] = -GState.ThumbSticks.Right.Y;
-                    fAnalog[(int)CTRL_ANALOG.LEFT_TRIGGER] = GState.Triggers.Left;
-                    fAnalog[(int)CTRL_ANALOG.RIGHT_TRIGGER] = GState.Triggers.Right;
+					fAnalog[(int)CTRL_ANALOG.LX] = GState.ThumbSticks.Left.X;
+                    fAnalog[(int)CTRL_ANALOG.LY] = -GState.ThumbSticks.Left.Y;
+                    fAnalog[(int)CTRL_ANALOG.RX] = GState.ThumbSticks.Right.X;
+                    fAnalog[(int)CTRL_ANALOG.RY] = -GState.ThumbSticks.Right.Y;
+                    fAnalog[(int)CTRL_ANALOG.LT] = GState.Triggers.Left;
+                    fAnalog[(int)CTRL_ANALOG.RT] = GState.Triggers.Right;
 
 					if (bAnalogPad)
 					{
-						if (fAnalog[(int)CTRL_ANALOG.LEFT_HORIZONTAL] < -0.5f)
-							uiButton |= 1u << (int)CTRL.DLEFT;
-						if (fAnalog[(int)CTRL_ANALOG.LEFT_HORIZONTAL] > 0.5f)
+						if (fAnalog[(int)CTRL_ANALOG.LX] < -0.5f)
 							uiButton |= 1u << (int)CTRL.DRIGHT;
+						if (fAnalog[(int)CTRL_ANALOG.LX] > 0.5f)
+							uiButton |= 1u << (int)CTRL.DLEFT;
 
-						if (fAnalog[(int)CTRL_ANALOG.LEFT_VERTICAL] < -0.5f)
+						if (fAnalog[(int)CTRL_ANALOG.LY] < -0.5f)
 							uiButton |= 1u << (int)CTRL.DUP;
-						if (fAnalog[(int)CTRL_ANALOG.LEFT_VERTICAL] > 0.5f)
+						if (fAnalog[(int)CTRL_ANALOG.LY] > 0.5f)
 							uiButton |= 1u << (int)CTRL.DDOWN;
 					}
 				}
