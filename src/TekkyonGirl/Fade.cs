@@ -86,7 +86,7 @@ namespace TekkyonGirl
         {
             // Same stretch, but with a fixed alpha from 0 to 255 that ignores Transition.
             spBatch.Draw(img, new Rectangle(0, 0, theWidth, theHeight), new Rectangle(0, 0, img.Width, img.Height),
-                new Color(255, 255, 255, alpha));
+                new Color(255, 255, 255, (int)alpha));
         }
 
 

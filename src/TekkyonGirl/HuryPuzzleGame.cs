@@ -36,6 +36,9 @@ namespace TekkyonGirl
             screenManager = new ScreenManager(this);
             Components.Add(screenManager);
 
+            safeAreaOverlay = new SafeAreaOverlay(this);
+            Components.Add(safeAreaOverlay);
+
             AudioManager.Initialize();
         }
 

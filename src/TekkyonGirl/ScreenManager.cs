@@ -205,6 +205,7 @@ namespace TekkyonGirl {
             foreach (GameScreen screen in screens) {
                 screenNames.Add(screen.GetType().Name);
             }
+            Console.WriteLine(string.Join(", ", screenNames));
         }
         #endregion
 
@@ -374,7 +375,7 @@ namespace TekkyonGirl {
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(lineTexture,
                 new Rectangle(0, 0, viewport.Width, viewport.Height),
-                new Color(0, 0, 0, (byte)alpha));
+                new Color(0, 0, 0, (int)(byte)alpha));
             spriteBatch.End();
         }
         /// <summary>
@@ -396,7 +397,7 @@ namespace TekkyonGirl {
             // stretched over the whole viewport.
             SpriteBatch.Draw(lineTexture,
                 new Rectangle(0, 0, viewport.Width, viewport.Height),
-                new Color(0, 0, 0, (byte)alpha));
+                new Color(0, 0, 0, (int)(byte)alpha));
         }
         #endregion
 

@@ -240,7 +240,7 @@ namespace TekkyonGirl {
             spBatch.Draw(img,
                     new Rectangle((int)0, (int)Pos.Y, (int)viewWidth, (int)viewHeight),
                     new Rectangle(0, 0, img.Width, img.Height),
-                    new Color(255, 255, 255, alpha));
+                    new Color(255, 255, 255, (int)alpha));
 
         }
         #endregion
