@@ -38,16 +38,24 @@ namespace TekkyonGirl.Tests
             total = TimeSpan.FromSeconds(1);
         }
 
+        static FieldInfo Find(object owner, string name)
+        {
+            for (Type type = owner as Type ?? owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, Hidden);
+                if (field != null) return field;
+            }
+            throw new MissingFieldException(name);
+        }
+
         public static object Field(object owner, string name)
         {
-            Type type = owner as Type ?? owner.GetType();
-            return type.GetField(name, Hidden).GetValue(owner is Type ? null : owner);
+            return Find(owner, name).GetValue(owner is Type ? null : owner);
         }
 
         public static void SetField(object owner, string name, object value)
         {
-            Type type = owner as Type ?? owner.GetType();
-            type.GetField(name, Hidden).SetValue(owner is Type ? null : owner, value);
+            Find(owner, name).SetValue(owner is Type ? null : owner, value);
         }
 
         /// <summary>
@@ -66,6 +74,8 @@ namespace TekkyonGirl.Tests
             foreach (GameScreen screen in Manager.GetScreens())
                 Manager.RemoveScreen(screen);
             SetPaid(false);
+            if (Directory.Exists(SaveRoot))
+                Directory.Delete(SaveRoot, true);
             CController.key[0].Device = CTRL_DEVICE.NOTHING;
             StorageManager.storageDevice = null;
             Manager.Dat.Copy(new SaveData());
@@ -92,6 +102,8 @@ namespace TekkyonGirl.Tests
             CController.key[0].uiJust = CController.key[0].uiRepeat = bits;
             total += Step;
             GameTime gameTime = new GameTime(total, Step);
+            // As Game.Tick does: the dispatcher recycles finished sound instances.
+            FrameworkDispatcher.Update();
             Manager.Update(gameTime);
             if (draw)
             {
