@@ -77,11 +77,34 @@ namespace Microsoft.Xna.Framework.GamerServices
         }
     }
 
+    /// <summary>
+    /// Hands the services' answers to their callbacks on the game's thread, on its next update, as
+    /// the Guide answers after the frame that asked.
+    /// </summary>
     public class GamerServicesComponent : GameComponent
     {
+        private static readonly Queue<Action> answers = new Queue<Action>();
+
         public GamerServicesComponent(Game game)
             : base(game)
         {
+        }
+
+        internal static void Answer(Action callback)
+        {
+            lock (answers) answers.Enqueue(callback);
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            Action[] due;
+            lock (answers)
+            {
+                due = answers.ToArray();
+                answers.Clear();
+            }
+            foreach (Action callback in due)
+                callback();
         }
     }
 }

@@ -2,12 +2,13 @@
  * Stand-in for XNA's Microsoft.Xna.Framework.Storage: the console's storage device, which MonoGame
  * does not have. The device is a folder of this machine, StorageDevice under the user's local
  * application data (XDG_DATA_HOME, else ~/.local/share); each container is a subfolder of it named
- * after the container, and its files are real files. There is no selector to show, so the Begin
- * calls finish at once and hand their result to the callback.
+ * after the container, and its files are real files. There is no selector to show: the device is
+ * chosen at once, and a container opens at once.
  */
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using Microsoft.Xna.Framework.GamerServices;
 
 namespace Microsoft.Xna.Framework.Storage
 {
@@ -25,16 +26,22 @@ namespace Microsoft.Xna.Framework.Storage
             get { return Directory.Exists(root); }
         }
 
+        /// <summary>
+        /// The device is chosen at once; as the Guide's answer, the callback comes on the next
+        /// update of the GamerServicesComponent.
+        /// </summary>
         public static IAsyncResult BeginShowSelector(AsyncCallback callback, object state)
         {
-            return Finish(() =>
+            Task<StorageDevice> task = Finish(() =>
             {
                 string root = Path.Combine(
                     Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
                         Environment.SpecialFolderOption.DoNotVerify), "StorageDevice");
                 Directory.CreateDirectory(root);
                 return new StorageDevice(root);
-            }, callback, state);
+            }, null, state);
+            if (callback != null) GamerServicesComponent.Answer(() => callback(task));
+            return task;
         }
 
         public static StorageDevice EndShowSelector(IAsyncResult result)
