@@ -1,6 +1,6 @@
 /*
  * One real HuryPuzzleGame for the whole run (one game window per process), started as Main starts
- * it and then driven frame by frame through its ScreenManager with a 60 Hz clock. Input goes in
+ * it and then driven frame by frame, Update then Draw, with a 60 Hz clock. Input goes in
  * through CController.key[0] with its device set to NOTHING, so that CKeyStatus.Update leaves
  * uiJust and uiRepeat as a frame sets them. Saves go to a folder of this run (XDG_DATA_HOME).
  */
@@ -102,14 +102,17 @@ namespace TekkyonGirl.Tests
             CController.key[0].uiJust = CController.key[0].uiRepeat = bits;
             total += Step;
             GameTime gameTime = new GameTime(total, Step);
-            // As Game.Tick does: the dispatcher recycles finished sound instances.
+            // As Game.Tick does: the dispatcher recycles finished sound instances, then the game
+            // updates its components and draws them.
             FrameworkDispatcher.Update();
-            Manager.Update(gameTime);
+            Run("Update", gameTime);
             if (draw)
-            {
-                Game.GraphicsDevice.Clear(Color.Black);
-                Manager.Draw(gameTime);
-            }
+                Run("Draw", gameTime);
+        }
+
+        void Run(string method, GameTime gameTime)
+        {
+            typeof(HuryPuzzleGame).GetMethod(method, Hidden).Invoke(Game, new object[] { gameTime });
         }
 
         public void Frames(int count, bool draw = true)

@@ -296,9 +296,12 @@ namespace TekkyonGirl.Tests
             g.Frame();
             g.Manager.stageNo = 5;
             g.Manager.scoreVal = 1234;
+            g.Manager.Dat.langFlag = true;
             g.Manager.SaveDat();
+            byte[] saved = g.Manager.Dat.ToByte();
+            g.Frame();
             string file = Path.Combine(g.SaveRoot, "StorageDevice", "鉄きょんガール", "data.dat");
-            Assert.Equal(g.Manager.Dat.ToByte(), File.ReadAllBytes(file));
+            Assert.Equal(saved, File.ReadAllBytes(file));
 
             g.Manager.Dat.Copy(new SaveData());
             g.Manager.UnlockStage(2);
@@ -308,6 +311,7 @@ namespace TekkyonGirl.Tests
             Assert.True(g.Manager.selectLockTbl[5]);
             Assert.False(g.Manager.selectLockTbl[6]);
             Assert.True(g.Manager.loadedFlag);
+            Assert.True(g.Manager.Dat.langFlag);
         }
 
         [Fact]
