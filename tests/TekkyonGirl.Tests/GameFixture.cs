@@ -139,6 +139,25 @@ namespace TekkyonGirl.Tests
             Frames(10);
         }
 
+        /// <summary>
+        /// What the action writes to the console.
+        /// </summary>
+        public static string ConsoleOf(Action action)
+        {
+            StringWriter output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
         public GameScreen Top
         {
             get { return Manager.GetScreens().Last(); }

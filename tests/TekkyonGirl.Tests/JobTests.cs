@@ -253,18 +253,7 @@ namespace TekkyonGirl.Tests
         public void BuyFullGame_NobodySignsInAndTheGameStaysInTrial()
         {
             g.GoToMenu();
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                g.ChooseMenu(4);
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Contains("sign-in", output.ToString());
+            Assert.Contains("sign-in", GameFixture.ConsoleOf(() => g.ChooseMenu(4)));
             Assert.IsType<MenuScreen>(g.Top);
             Assert.True(g.Manager.trialFlag);
         }
@@ -400,20 +389,10 @@ namespace TekkyonGirl.Tests
         {
             g.Restart();
             g.Manager.TraceEnabled = true;
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                g.Frames(2);
-            }
-            finally
-            {
-                Console.SetOut(console);
-                g.Manager.TraceEnabled = false;
-            }
+            string output = GameFixture.ConsoleOf(() => g.Frames(2));
+            g.Manager.TraceEnabled = false;
             Assert.Equal(new[] { "BackgroundScreen, TitleScreen", "BackgroundScreen, TitleScreen" },
-                output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
+                output.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
         }
     }
 }

@@ -117,18 +117,7 @@ namespace TekkyonGirl.Tests
             string container = Path.Combine(device, "鉄きょんガール");
             Directory.Delete(container, true);
             File.WriteAllText(container, "not a folder");
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                g.Manager.SaveDat();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Contains("[エラー] 書き込み失敗", output.ToString());
+            Assert.Contains("[エラー] 書き込み失敗", GameFixture.ConsoleOf(g.Manager.SaveDat));
         }
 
         [Fact]
