@@ -79,6 +79,23 @@ namespace TekkyonGirl.Tests
         }
 
         [Fact]
+        public void StoryMode_FullVersionWithSavedProgressAsksNewOrContinue()
+        {
+            g.GoToMenu();
+            g.SetPaid(true);
+            g.Manager.Dat.stageNo = 4;
+            g.ChooseMenu(0);
+            Assert.True((bool)GameFixture.Field(g.Top, "menuStoryFg"));
+            g.Press(CTRL.B);
+            Assert.False((bool)GameFixture.Field(g.Top, "menuStoryFg"));
+            g.Press(CTRL.A);
+            g.Press(CTRL.DDOWN);
+            g.Press(CTRL.A);
+            Assert.IsType<GamePlay>(g.Top);
+            Assert.Equal(new[] { 4, 1 }, new[] { g.Manager.stageNo, g.Manager.eventNo });
+        }
+
+        [Fact]
         public void StagePlay_PositionConfirmPauseShootClearThenTheNextStoryStage()
         {
             g.Restart();
