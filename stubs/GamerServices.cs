@@ -12,10 +12,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 {
     public enum MessageBoxIcon
     {
-        None,
-        Error,
-        Warning,
-        Alert
+        None
     }
 
     public static class Guide
