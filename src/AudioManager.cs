@@ -73,6 +73,7 @@ public class AudioManager
 	public static void Stop()
 	{
 		category.Stop(AudioStopOptions.Immediate);
+		bgm = null;
 	}
 
 	/// <summary>

@@ -282,10 +282,13 @@ namespace TekkyonGirl.Tests
             g.Frames(40);
             for (int i = 0; i < 5; i++)
                 g.Press(CTRL.DDOWN, 2);
+            Cue music = Music;
             g.Frame(CTRL.A);
             try
             {
-                Assert.True(Music.IsStopped);
+                g.Frame();
+                Assert.True(music.IsStopped);
+                Assert.Null(Music);
                 Assert.True((bool)GameFixture.Field(g.Game, "_shouldExit"));
             }
             finally
@@ -341,8 +344,9 @@ namespace TekkyonGirl.Tests
             AudioManager.SetVolume(3);
             Assert.Equal(2, AudioManager.GetVolume());
             AudioManager.SetVolume(1);
+            Cue last = Music;
             AudioManager.Stop();
-            Assert.True(Music.IsStopped);
+            Assert.True(last.IsStopped);
         }
 
         [Fact]
