@@ -476,7 +476,7 @@ namespace TekkyonGirl
                 players--;
                 ballOnRail.Initialize();
                 ballOnRail.playmode = EnmPlays.EP_GAME_PLAY;
-                ballOnRail.stargeScore = 0;
+                ballOnRail.stargeScore = ScreenManager.scoreVal;
                 scoreOldVale = ballOnRail.stargeScore;
                 playTime = 0;
                 lossTime = 0;

@@ -137,6 +137,7 @@ namespace TekkyonGirl.Tests
             g.Restart();
             g.Manager.SelectStage(0);
             g.Manager.players = 2;
+            g.Manager.scoreVal = 4000;
             g.Manager.RemoveAllScreen();
             g.Manager.AddScreen(new GamePlay());
             GamePlay play = (GamePlay)g.Top;
@@ -147,6 +148,7 @@ namespace TekkyonGirl.Tests
             Assert.True(g.Until(() => rail.playmode == EnmPlays.EP_GAVE_MISS, 60 * 300));
             Assert.True(g.Until(() => rail.playmode == EnmPlays.EP_GAME_PLAY, 60 * 60));
             Assert.Equal(1, (int)GameFixture.Field(play, "players"));
+            Assert.Equal(4000, rail.stargeScore);
             Assert.True(g.Until(() => g.Top is GameOver, 60 * 400));
             g.Frames(60);
             g.Press(CTRL.A);
