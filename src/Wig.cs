@@ -96,9 +96,9 @@ public class Wig
 
 	public void DamageAdd(float rad)
 	{
-		if (damage + 3 <= wigState[Type].Length - 1)
+		if (damage + 1 <= wigState[Type].Length - 1)
 		{
-			damage += 3;
+			damage += 1;
 			return;
 		}
 

@@ -244,9 +244,12 @@ namespace TekkyonGirl.Tests
         {
             Wig wig = new Wig(0);
             Assert.False(wig.DamageFlag());
-            wig.DamageAdd(0);
+            for (int hit = 1; hit <= 3; hit++)
+            {
+                wig.DamageAdd(0);
+                Assert.Equal(hit, wig.DamageType());
+            }
             Assert.True(wig.DamageFlag());
-            Assert.Equal(3, wig.DamageType());
             Assert.False(wig.GetPatt1Crush());
             wig.DamageAdd(0);
             Assert.True(wig.GetPatt1Crush());
