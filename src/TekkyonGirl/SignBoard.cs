@@ -211,10 +211,10 @@ namespace TekkyonGirl {
         public void Draw(SpriteBatch spBatch, Vector2 Size, int No, float rad) {
             int x = (int)((viewWidth - Size.X * scaling) / 2.0f);
             int y = (int)((viewHeight - Size.Y * scaling) / 2.0f);
-            // Half the size is used both as the rotation origin and as a shift of the position, so
-            // the cell turns about its centre. This overload adds bounding but not boundOfs.
+            // Half the size is the rotation origin and, scaled, a shift of the position, so the
+            // scaled cell turns about its centre. This overload adds bounding but not boundOfs.
             Vector2 ofs = new Vector2(Size.X / 2.0f, Size.Y / 2.0f);
-            Draw(spBatch, new Vector2(x, y + bounding) + ofs, scaling, No, Color.White, rad, ofs);
+            Draw(spBatch, new Vector2(x, y + bounding) + ofs * scaling, scaling, No, Color.White, rad, ofs);
         }
         public void Draw(SpriteBatch spBatch, Vector2 Pos, float Scal, int No, Color color, float rad, Vector2 org) {
             int x, y;
