@@ -1115,7 +1115,7 @@ namespace TekkyonGirl
                 float x = (float)(Math.Cos(rad)) * i;
                 float y = (float)(Math.Sin(rad)) * i;
                 epos = new Vector2(x, y) + spos;
-                Vector2 pos2 = new Vector2((int)(epos.X / screenW), (int)(epos.Y / screenH));
+                Vector2 pos2 = new Vector2((int)(SX + x / screenW), (int)(SY + y / screenH));
                 result = 0.0f > epos.X || 800 - lineHTexture.Width < epos.X ||
                     0.0f > epos.Y || 600 - lineHTexture.Height < epos.Y;
                 if (result || CheckBallPos(pos2))
