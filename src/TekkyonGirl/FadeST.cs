@@ -149,7 +149,7 @@ namespace TekkyonGirl {
 		/// <param name="gameTime"></param>
 		public void Update(GameTime gameTime)
 		{
-			for (int i=0; i<fadeLst.Count; i++)
+			for (int i=fadeLst.Count-1; i>=0; i--)
 			{
 				FedeST fade = fadeLst[i];
 				if (!fade.hide && fade.image.Transition == 0f)
