@@ -111,7 +111,7 @@ namespace TekkyonGirl
                 if (selectNo + 1 + selectMax > editOfRail.Length - 1) return;
                 if (selectNo + 1 > 5 && !ScreenManager.selectLockTbl[selectMax + selectNo + 1]) return;
 
-                if (selectNo + 1 > 5)
+                if (selectNo + 1 > 5 && !menuSelFg)
                 {
                     selectMax += 6;
                     selectNo = 0;
