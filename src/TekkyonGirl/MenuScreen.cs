@@ -42,7 +42,7 @@ namespace TekkyonGirl
 			winInfo = new WindFrame(ScreenManager.Content, ScreenManager.GraphicsDevice.Viewport);
 			winInfo.SetWinSize(312, 48);
 			menuSelNo = ScreenManager.selecMenu;
-			ScreenManager.DebugStage(debugSelNo);
+			ScreenManager.DebugStage(ScreenManager.Dat.stageNo);
 			base.LoadContent();
 		}
 
