@@ -14,8 +14,8 @@ public enum CTRL
 {
     DUP,        // ↑
     DDOWN,      // ↓
-    DRIGHT,     // →
     DLEFT,      // ←
+    DRIGHT,     // →
     START,      // ＳＴＡＲＴ
     BACK,       //（マイクロソフトロゴボタン）
     LEFTSTICK,  // 左スティック押し込みボタン(LS)

@@ -231,13 +231,13 @@ namespace TekkyonGirl
         /// </summary>
         private void GameSetsBeforeControl()
         {
-            if (CController.key[0].PadStatRepeat(CTRL.DLEFT) ||
+            if (CController.key[0].PadStatRepeat(CTRL.DRIGHT) ||
                 CController.key[0].PadStatRepeat(CTRL.DDOWN))
             {
                 ballOnRail.SetEjectPos(-1);
                 AudioManager.PlaySE("select");
             }
-            if (CController.key[0].PadStatRepeat(CTRL.DRIGHT) ||
+            if (CController.key[0].PadStatRepeat(CTRL.DLEFT) ||
                 CController.key[0].PadStatRepeat(CTRL.DUP))
             {
                 ballOnRail.SetEjectPos(1);
@@ -263,8 +263,8 @@ namespace TekkyonGirl
         /// </summary>
         private void GameSetsAfterControl()
         {
-            if (CController.key[0].PadStatRepeat(CTRL.DLEFT) ||
-                CController.key[0].PadStatRepeat(CTRL.DRIGHT))
+            if (CController.key[0].PadStatRepeat(CTRL.DRIGHT) ||
+                CController.key[0].PadStatRepeat(CTRL.DLEFT))
             {
                 AudioManager.PlaySE("select");
                 settsYNFlg = !settsYNFlg;

@@ -106,7 +106,7 @@ namespace TekkyonGirl
                 AudioManager.PlaySE("select");
             }
 
-            if (CController.key[0].PadStatRepeat(CTRL.DLEFT))
+            if (CController.key[0].PadStatRepeat(CTRL.DRIGHT))
             {
                 if (selectNo + 1 + selectMax > editOfRail.Length - 1) return;
                 if (selectNo + 1 > 5 && !ScreenManager.selectLockTbl[selectMax + selectNo + 1]) return;
@@ -124,7 +124,7 @@ namespace TekkyonGirl
                AudioManager.PlaySE("select");
             }
 
-            if (CController.key[0].PadStatRepeat(CTRL.DRIGHT))
+            if (CController.key[0].PadStatRepeat(CTRL.DLEFT))
             {
                 if (selectNo - 1 + selectMax < 0) return;
 

@@ -65,7 +65,7 @@ public class ManualScreen : GameScreen
         base.Update(gameTime,otherScreenHasFocus,coveredByOtherScreen);
         winf.Update(gameTime);
 
-        if(CController.key[0].PadStatRepeat(CTRL.DLEFT)) {
+        if(CController.key[0].PadStatRepeat(CTRL.DRIGHT)) {
             if(pageNo==0) {
                 menuSelNo=(menuSelNo+1)%2;
             }
@@ -74,7 +74,7 @@ public class ManualScreen : GameScreen
             }
             AudioManager.PlaySE("select");
         }
-        if(CController.key[0].PadStatRepeat(CTRL.DRIGHT)) {
+        if(CController.key[0].PadStatRepeat(CTRL.DLEFT)) {
             if(pageNo==0) {
                 menuSelNo=(menuSelNo+1)%2;
             }

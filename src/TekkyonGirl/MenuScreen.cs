@@ -103,7 +103,7 @@ namespace TekkyonGirl
 				AudioManager.PlaySE("select");
 			}
 
-			if (CController.key[0].PadStatRepeat(CTRL.DLEFT) && ScreenManager.debugFlag)
+			if (CController.key[0].PadStatRepeat(CTRL.DRIGHT) && ScreenManager.debugFlag)
 			{
 				SaveData s = ScreenManager.Dat;
 				switch ((EnmDebug)debugSelNo)
@@ -131,7 +131,7 @@ namespace TekkyonGirl
 						break;
 				}
 			}
-			if (CController.key[0].PadStatRepeat(CTRL.DRIGHT) && ScreenManager.debugFlag)
+			if (CController.key[0].PadStatRepeat(CTRL.DLEFT) && ScreenManager.debugFlag)
 			{
 				SaveData s = ScreenManager.Dat;
 				switch ((EnmDebug)debugSelNo)

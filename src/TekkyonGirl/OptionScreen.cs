@@ -60,8 +60,8 @@ namespace TekkyonGirl
 				GamePad.SetVibration(CController.iPIndex, 0f, 0f);
 			}
 
-			if (CController.key[0].PadStatRepeat(CTRL.DLEFT) || 
-			    CController.key[0].PadStatRepeat(CTRL.DRIGHT))
+			if (CController.key[0].PadStatRepeat(CTRL.DRIGHT) || 
+			    CController.key[0].PadStatRepeat(CTRL.DLEFT))
 			{
 				switch((EnmOptions)menuSelNo){
 				case EnmOptions.EO_SOUND_ONOFF:
@@ -73,7 +73,7 @@ namespace TekkyonGirl
 					}
 					break;
 				case EnmOptions.EO_SOUND_VOLUM:
-					if (CController.key[0].PadStatRepeat(CTRL.DLEFT)) {
+					if (CController.key[0].PadStatRepeat(CTRL.DRIGHT)) {
 						dat.soundVal = (dat.soundVal+1 < 100) ? dat.soundVal + 1: 100;
 					} else {
 						dat.soundVal = (dat.soundVal-1 > 0) ? dat.soundVal - 1: 0;

@@ -101,9 +101,9 @@ namespace  TekkyonGirl
 					if (bAnalogPad)
 					{
 						if (fAnalog[(int)CTRL_ANALOG.LX] < -0.5f)
-							uiButton |= 1u << (int)CTRL.DRIGHT;
-						if (fAnalog[(int)CTRL_ANALOG.LX] > 0.5f)
 							uiButton |= 1u << (int)CTRL.DLEFT;
+						if (fAnalog[(int)CTRL_ANALOG.LX] > 0.5f)
+							uiButton |= 1u << (int)CTRL.DRIGHT;
 
 						if (fAnalog[(int)CTRL_ANALOG.LY] < -0.5f)
 							uiButton |= 1u << (int)CTRL.DUP;
@@ -124,10 +124,10 @@ namespace  TekkyonGirl
 				}
 				// アーケードでは十字左右・十字上下の同時押しはありえないが、
 				// キーボードはありえるので、除外する
-				if ((uiButton & (1u << (int)CTRL.DLEFT)) != 0
-					 && (uiButton & (1u << (int)CTRL.DRIGHT)) != 0)
+				if ((uiButton & (1u << (int)CTRL.DRIGHT)) != 0
+					 && (uiButton & (1u << (int)CTRL.DLEFT)) != 0)
 				{
-					uiButton &= ~(1u << (int)CTRL.DRIGHT);
+					uiButton &= ~(1u << (int)CTRL.DLEFT);
 				}
 				if ((uiButton & (1u << (int)CTRL.DUP)) != 0
 					 && (uiButton & (1u << (int)CTRL.DDOWN)) != 0)

@@ -110,7 +110,7 @@ namespace TekkyonGirl.Tests
             g.Press(CTRL.DUP);
             Assert.Equal(0, (int)GameFixture.Field(rail, "ejectidx"));
             g.Press(CTRL.A, 30);
-            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DRIGHT);
             g.Press(CTRL.A);
             Assert.Equal(EnmPlays.EP_GAME_SETS, rail.playmode);
             g.Press(CTRL.A, 30);
@@ -206,13 +206,13 @@ namespace TekkyonGirl.Tests
             g.Press(CTRL.A);
             Assert.Same(select, g.Top);
             g.Press(CTRL.DUP);
-            g.Press(CTRL.DLEFT);
-            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DRIGHT);
+            g.Press(CTRL.DRIGHT);
             g.Press(CTRL.DUP);
             Assert.True((bool)GameFixture.Field(select, "menuSelFg"));
             g.Press(CTRL.DDOWN);
-            g.Press(CTRL.DRIGHT);
-            g.Press(CTRL.DRIGHT);
+            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DLEFT);
             g.Press(CTRL.A);
             Assert.IsType<GamePlay>(g.Top);
             Assert.Equal(0, g.Manager.stageNo);
@@ -228,15 +228,15 @@ namespace TekkyonGirl.Tests
             g.ChooseMenu(2);
             ManualScreen manual = Assert.IsType<ManualScreen>(g.Top);
             g.Frames(40);
-            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DRIGHT);
             g.Press(CTRL.A);
             for (int i = 0; i < 8; i++)
-                g.Press(CTRL.DLEFT);
+                g.Press(CTRL.DRIGHT);
             Assert.Equal(7, (int)GameFixture.Field(manual, "pageNo"));
             for (int i = 0; i < 7; i++)
-                g.Press(CTRL.DRIGHT);
+                g.Press(CTRL.DLEFT);
             Assert.Equal(0, (int)GameFixture.Field(manual, "pageNo"));
-            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DRIGHT);
             g.Press(CTRL.A);
             Assert.IsType<MenuScreen>(g.Top);
         }
@@ -248,17 +248,17 @@ namespace TekkyonGirl.Tests
             g.ChooseMenu(3);
             Assert.IsType<OptionScreen>(g.Top);
             g.Frames(40);
-            g.Press(CTRL.DLEFT);
-            Assert.True(Music.IsPaused);
             g.Press(CTRL.DRIGHT);
+            Assert.True(Music.IsPaused);
+            g.Press(CTRL.DLEFT);
             Assert.True(Music.IsPlaying && !Music.IsPaused);
             g.Press(CTRL.DDOWN);
-            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DRIGHT);
             Assert.Equal(51 / 50f, AudioManager.GetVolume());
             g.Press(CTRL.DDOWN);
-            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DRIGHT);
             g.Press(CTRL.DDOWN);
-            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DRIGHT);
             g.Press(CTRL.DDOWN);
             g.Press(CTRL.A);
             Assert.IsType<MenuScreen>(g.Top);
@@ -383,12 +383,12 @@ namespace TekkyonGirl.Tests
             g.PressKey(Keys.F1);
             g.Frames(40);
             Assert.Equal(6, g.Manager.debugEnemy);
-            g.Press(CTRL.DRIGHT);
+            g.Press(CTRL.DLEFT);
             Assert.Equal(1, g.Manager.Dat.stageNo);
             Assert.Equal(8, g.Manager.debugEnemy);
             g.Press(CTRL.DDOWN);
-            g.Press(CTRL.DRIGHT);
-            g.Press(CTRL.DRIGHT);
+            g.Press(CTRL.DLEFT);
+            g.Press(CTRL.DLEFT);
             Assert.Equal(10, g.Manager.debugEnemy);
             g.Press(CTRL.DUP);
             g.Press(CTRL.DUP);

@@ -152,19 +152,19 @@ namespace TekkyonGirl.Tests
             try
             {
                 keys.Update();
-                Assert.True(keys.PadStatJust(CTRL.DLEFT));
-                Assert.False(keys.PadStatJust(CTRL.DRIGHT));
+                Assert.True(keys.PadStatJust(CTRL.DRIGHT));
+                Assert.False(keys.PadStatJust(CTRL.DLEFT));
                 int repeats = 0;
                 for (int i = 0; i < 24; i++)
                 {
                     keys.Update();
-                    Assert.False(keys.PadStatJust(CTRL.DLEFT));
-                    if (keys.PadStatRepeat(CTRL.DLEFT)) repeats++;
+                    Assert.False(keys.PadStatJust(CTRL.DRIGHT));
+                    if (keys.PadStatRepeat(CTRL.DRIGHT)) repeats++;
                 }
                 Assert.Equal(2, repeats);
                 down.Add(Keys.Left);
                 keys.Update();
-                Assert.Equal(1u << (int)CTRL.DLEFT, keys.uiButton);
+                Assert.Equal(1u << (int)CTRL.DRIGHT, keys.uiButton);
             }
             finally
             {
