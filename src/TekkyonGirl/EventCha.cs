@@ -11,7 +11,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 namespace TekkyonGirl {
-    public class EventCha : FedeST {
+    public class EventCha : FadeST {
         #region 列挙
         /// <summary>
         /// Indexes into the rectangle array passed to the constructor, which must have at least ten

@@ -11,7 +11,7 @@ namespace TekkyonGirl {
 	/// <summary>
 	///  フェードするオブジェクトクラス
 	/// </summary>
-	public abstract class FedeST
+	public abstract class FadeST
 	{
 		/// <summary>
 		/// 画像オブジェクト
@@ -43,9 +43,9 @@ namespace TekkyonGirl {
 	/// <summary>
 	///  背景のフェード処理クラス
 	/// </summary>
-	public class FedeBG : FedeST
+	public class FadeBG : FadeST
 	{
-		public FedeBG(ContentManager content, string name)
+		public FadeBG(ContentManager content, string name)
 		{
 			image = new Fade(content, name);
 			hide = true;
@@ -77,7 +77,7 @@ namespace TekkyonGirl {
 		/// <summary>
 		/// フェードオブジェクトのリスト
 		/// </summary>
-		private List<FedeST> fadeLst = new List<FedeST>();
+		private List<FadeST> fadeLst = new List<FadeST>();
 
 		/// <summary>
 		/// コンストラクタ
@@ -93,7 +93,7 @@ namespace TekkyonGirl {
 		/// フェードオブジェクトをリストへ追加
 		/// </summary>
 		/// <param name="fade"></param>
-		public void AddList(FedeST fade)
+		public void AddList(FadeST fade)
 		{
 			if (fadeLst.IndexOf(fade) >= 0) { return; }
 
@@ -129,7 +129,7 @@ namespace TekkyonGirl {
 		/// </summary>
 		/// <param name="idx"></param>
 		/// <returns></returns>
-		public FedeST GetList(int idx)
+		public FadeST GetList(int idx)
 		{
 			return fadeLst[idx];
 		}
@@ -151,14 +151,14 @@ namespace TekkyonGirl {
 		{
 			for (int i=fadeLst.Count-1; i>=0; i--)
 			{
-				FedeST fade = fadeLst[i];
+				FadeST fade = fadeLst[i];
 				if (!fade.hide && fade.image.Transition == 0f)
 				{
 					fadeLst.Remove(fade);
 				}
 			}
 
-			foreach (FedeST fade in fadeLst) {
+			foreach (FadeST fade in fadeLst) {
 				fade.image.Update(gameTime);
 				fade.Update(gameTime);
 			}
@@ -172,7 +172,7 @@ namespace TekkyonGirl {
 		/// <param name="theHeight"></param>
 		public void Draw(SpriteBatch spBatch, int theWidth, int theHeight)
 		{
-			foreach (FedeST fade in fadeLst) {
+			foreach (FadeST fade in fadeLst) {
 				fade.image.Draw(spBatch, theWidth, theHeight);
 			}
 		}
@@ -182,7 +182,7 @@ namespace TekkyonGirl {
 		/// <param name="spBatch"></param>
 		public void Draw(SpriteBatch spBatch)
 		{
-			foreach (FedeST fade in fadeLst) {
+			foreach (FadeST fade in fadeLst) {
 				fade.Draw(spBatch);
 			}
 		}

@@ -114,7 +114,7 @@ namespace TekkyonGirl
                 if (bgPict != oldBgPict)
                 {
                     bgPictures.RemoveList();
-                    bgPictures.AddList(new FedeBG(ScreenManager.Content, imageName[bgPict]));
+                    bgPictures.AddList(new FadeBG(ScreenManager.Content, imageName[bgPict]));
                     oldBgPict = bgPict;
                 }
                 oldMessNo = eventMsg.MessageNo();
