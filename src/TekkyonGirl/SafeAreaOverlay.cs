@@ -53,16 +53,15 @@ namespace TekkyonGirl {
             int right = viewport.X + viewport.Width;
             int bottom = viewport.Y + viewport.Height;
 
-            // Despite the names, "top" is the full-height strip left of the safe area and "left"
-            // is the full-height strip to its right. bp and bottomR fill the areas above and below
-            // the safe area, between those two strips.
-            Rectangle top = new Rectangle(viewport.X, viewport.Y,
+            // The full-height strips left and right of the safe area, then the strips above and
+            // below it, between those two.
+            Rectangle leftStrip = new Rectangle(viewport.X, viewport.Y,
                                           sa.X - viewport.X, viewport.Height);
-            Rectangle left = new Rectangle(sa.Right, viewport.Y,
+            Rectangle rightStrip = new Rectangle(sa.Right, viewport.Y,
                                           right - sa.Right, viewport.Height);
-            Rectangle bp = new Rectangle(sa.Left, viewport.Y,
+            Rectangle topStrip = new Rectangle(sa.Left, viewport.Y,
                                           sa.Width, sa.Top - viewport.Y);
-            Rectangle bottomR = new Rectangle(sa.Left, sa.Bottom,
+            Rectangle bottomStrip = new Rectangle(sa.Left, sa.Bottom,
                                           sa.Width, bottom - sa.Bottom);
 
             Color color = new Color(0f, 0f, 255f, 0.5f);
@@ -71,10 +70,10 @@ namespace TekkyonGirl {
             // this SpriteBatch.
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
-            spriteBatch.Draw(dummyTexture, top, color);
-            spriteBatch.Draw(dummyTexture, left, color);
-            spriteBatch.Draw(dummyTexture, bp, color);
-            spriteBatch.Draw(dummyTexture, bottomR, color);
+            spriteBatch.Draw(dummyTexture, leftStrip, color);
+            spriteBatch.Draw(dummyTexture, rightStrip, color);
+            spriteBatch.Draw(dummyTexture, topStrip, color);
+            spriteBatch.Draw(dummyTexture, bottomStrip, color);
 
             spriteBatch.End();
         }
