@@ -527,7 +527,7 @@ namespace TekkyonGirl
 
                 if (!settsFlg)
                 {
-                    winf.MessageDraw(spBatch, TIME_BONUS, 384, 128);
+                    winf.MessageDraw(spBatch, 200, 384, 128);
                     x = winf.sx + 24;
                     y = winf.sy + 20;
                     if (!winf.IsOpen())
@@ -538,7 +538,7 @@ namespace TekkyonGirl
                 }
                 else
                 {
-                    winf.MessageDraw(spBatch, TIME_BONUS, 384, 192);
+                    winf.MessageDraw(spBatch, 200, 384, 192);
 
                     x = winf.sx + 24;
                     y = winf.sy + 20;

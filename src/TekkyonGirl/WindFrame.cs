@@ -163,7 +163,7 @@ namespace TekkyonGirl {
 				int cx = No % TIP_CNT;
 				int cy = No / TIP_CNT;
 				if(alphaFlag){
-					clr = new Color(255, 255, 255, IMAGE_SIZE);
+					clr = new Color(255, 255, 255, 128);
 				}else{
 					clr = Color.White;
 				}
