@@ -67,7 +67,7 @@ namespace TekkyonGirl
             if (!ScreenManager.Dat.langFlag) s = 1;
             eventMsg = new EventMessage(ScreenManager.Content, ScreenManager.GraphicsDevice.Viewport,
                 (int)eventTbl[ScreenManager.eventNo], s);
-            checkEnding = n.Equals(56);
+            checkEnding = n.Equals((int)EnmEvents.EE_ENDING);
             if (checkEnding)
             {
                 eventMsg.SetScroll(160, 100, 400);

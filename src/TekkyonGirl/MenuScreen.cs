@@ -68,7 +68,7 @@ namespace TekkyonGirl
 			{
 				if (ScreenManager.debugFlag)
 				{
-					debugSelNo = debugSelNo == 0 ? 7 : debugSelNo;
+					debugSelNo = debugSelNo == 0 ? (int)EnmDebug.ED_MAX : debugSelNo;
 					debugSelNo--;
 				}
 				else if (!menuStoryFg)
@@ -89,7 +89,7 @@ namespace TekkyonGirl
 			{
 				if (ScreenManager.debugFlag)
 				{
-					debugSelNo = (debugSelNo + 1) % 7;
+					debugSelNo = (debugSelNo + 1) % (int)EnmDebug.ED_MAX;
 				}
 				else if (!menuStoryFg)
 				{

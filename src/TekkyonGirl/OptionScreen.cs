@@ -40,9 +40,9 @@ namespace TekkyonGirl
 			winInfo.Update(gameTime);
 
 			if (CController.key[0].PadStatRepeat(CTRL.DUP)) {
-				menuSelNo = (menuSelNo == 0)? 5: menuSelNo;
+				menuSelNo = (menuSelNo == 0)? (int)EnmOptions.EM_MAX: menuSelNo;
 				menuSelNo --;
-				if (menuSelNo == 4) {
+				if (menuSelNo == (int)EnmOptions.EO_BACK_MENU) {
 					winInfo.SetWinSize(288, 48);
 				}
 				AudioManager.PlaySE("select");
@@ -51,8 +51,8 @@ namespace TekkyonGirl
 			}
 			
 			if (CController.key[0].PadStatRepeat(CTRL.DDOWN)) {
-				menuSelNo = ++menuSelNo % 5;
-				if (menuSelNo == 4) {
+				menuSelNo = ++menuSelNo % (int)EnmOptions.EM_MAX;
+				if (menuSelNo == (int)EnmOptions.EO_BACK_MENU) {
 					winInfo.SetWinSize(288, 48);
 				}
 				AudioManager.PlaySE("select");
@@ -96,7 +96,7 @@ namespace TekkyonGirl
 				AudioManager.PlaySE("select");
 			}
 			
-			if(CController.key[0].PadStatJust(CTRL.A) && menuSelNo == 4){
+			if(CController.key[0].PadStatJust(CTRL.A) && menuSelNo == (int)EnmOptions.EO_BACK_MENU){
 				ScreenManager.OptionDat(dat);
 				ScreenManager.SaveDat();
 				
