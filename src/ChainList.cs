@@ -146,8 +146,6 @@ public class ChainList {
         for (int i = 0; i < CHAIN_MAX - 1; i++) {
             Chain p = chains[i];
             Chain n = chains[i + 1];
-            int w = chainTex.Width;
-            int h = chainTex.Height;
             this.DrawLine(spBatch, chainTex, new Vector2((float)p.px, (float)p.py), new Vector2((float)n.px, (float)n.py), 10);
         }
 

@@ -863,9 +863,8 @@ namespace TekkyonGirl
             if (missCnt > 0 && doorNo == 0)
             {
                 Vector2 ofc = new Vector2(36, 32);
-                Vector4 col = Color.White.ToVector4();
                 int n = missCnt > 2 ? 2 : missCnt - 1;
-                defyImg.Draw(spBatch, doorPos + bai - ofc, doorScale, n, new Color(col));
+                defyImg.Draw(spBatch, doorPos + bai - ofc, doorScale, n, Color.White);
             }
             // 金具を描くのだ中心基準のほうが描きやすい
             if (playmode.Equals(EnmPlays.EP_GAME_SETS))
@@ -924,9 +923,7 @@ namespace TekkyonGirl
                         spBatch.Draw(placardImg, pos, new Rectangle(0, 0, 110, 96), new Color(cols));
 
                         Vector2 plcPlc = new Vector2(9, 20);
-                        float rct1 = 110;
-                        float rct2 = (ballWaveMax - ballWave) * 40;
-                        spBatch.Draw(placardImg, pos + plcPlc, new Rectangle((int)(rct1), (int)(rct2), 88, 40), new Color(cols));
+                        spBatch.Draw(placardImg, pos + plcPlc, new Rectangle(110, (ballWaveMax - ballWave) * 40, 88, 40), new Color(cols));
                     }
                 }
                 // チェイン
@@ -934,7 +931,7 @@ namespace TekkyonGirl
                 int sy = (int)((SY - 0.5f) * screenH) + ballImg.Height / 2;
                 Vector2 stt = new Vector2(sx, sy) + bai;
 
-                float rad = MathHelper.ToRadians(0.0f + 90.0f + SDir);
+                float rad = MathHelper.ToRadians(90.0f + SDir);
                 if (playmode.Equals(EnmPlays.EP_GAME_PLAY) && (BX == SX) && (BY == SY) && waitFlag)
                 {
                     rad = MathHelper.ToRadians(SDir);

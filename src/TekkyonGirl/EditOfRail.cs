@@ -68,7 +68,7 @@ namespace TekkyonGirl {
         }
 
         public void MoveLeftPos() {
-            topRail.X = topRail.X > 0 ? topRail.X - 1 : 0; ;
+            topRail.X = topRail.X > 0 ? topRail.X - 1 : 0;
         }
         public void MoveRightPos() {
             topRail.X = topRail.X < MAX_X ? topRail.X + 1 : MAX_X;

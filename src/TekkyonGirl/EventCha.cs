@@ -92,7 +92,7 @@ namespace TekkyonGirl {
         }
         public override void Draw(SpriteBatch spBatch) {
             image.Draw(spBatch, pos, CharRects[(int)EnmEventCha.EEC_BODY], sEffect);
-            Vector2 eyePos = new Vector2((float)CharRects[(int)EnmEventCha.EEC_OFFSET].X, (float)CharRects[(int)EnmEventCha.EEC_OFFSET].Y);
+            Vector2 eyePos = new Vector2(CharRects[(int)EnmEventCha.EEC_OFFSET].X, CharRects[(int)EnmEventCha.EEC_OFFSET].Y);
             // SPEyeAnim replaces the blinking eyes with the special eye rectangle, but the blink
             // timer keeps running underneath it.
             if (bSPEyeAnim) {

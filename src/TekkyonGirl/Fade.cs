@@ -26,7 +26,6 @@ namespace TekkyonGirl
         /// fades in.
         /// </summary>
         float transition;
-        int tran;
         bool mFaded;
 
         public Fade(ContentManager theLoader, string theFilePathAndName)
@@ -64,18 +63,12 @@ namespace TekkyonGirl
             {
                 transition = MathHelper.Max(transition + (float)theGameTime.ElapsedGameTime.TotalSeconds * -transitionSpeed, 0);
             }
-
-            if (transition != 1.0f) tran = 0;
         }
 
         public void Draw(SpriteBatch theBatch, int theWidth, int theHeight)
         {
-            // The two subtractions cancel, so the alpha used is Transition itself: 0.3 gives 0.7
-            // and then 0.3 again.
-            float newtran = 1f - transition;
-            float newFade01 = (1f - newtran);
             Vector4 vc = Color.White.ToVector4();
-            vc.W = newFade01;
+            vc.W = transition;
             // Stretches the whole texture over a theWidth by theHeight rectangle at the origin.
             theBatch.Draw(img, new Rectangle(0, 0, theWidth, theHeight), new Rectangle(0, 0, img.Width, img.Height),
                 new Color(vc));
@@ -92,19 +85,15 @@ namespace TekkyonGirl
 
         public void Draw(SpriteBatch theBatch, Vector2 pos, Rectangle rect)
         {
-            float newtran = 1f - transition;
-            float newFade01 = (1f - newtran);
             Vector4 vc = Color.White.ToVector4();
-            vc.W = newFade01;
+            vc.W = transition;
             theBatch.Draw(img, pos, rect, new Color(vc));
         }
 
         public void Draw(SpriteBatch theBatch, Vector2 pos, Rectangle rect, SpriteEffects effect)
         {
-            float newtran = 1f - transition;
-            float newFade01 = (1f - newtran);
             Vector4 vc = Color.White.ToVector4();
-            vc.W = newFade01;
+            vc.W = transition;
             // Draws the rect part of the texture at pos with no rotation and unit scale; effect
             // can flip it.
             theBatch.Draw(img, pos, rect, new Color(vc), 0f, Vector2.Zero, 1f, effect, 0f);
@@ -112,10 +101,8 @@ namespace TekkyonGirl
 
         public void Draw(SpriteBatch theBatch, Rectangle rect, Rectangle recto)
         {
-            float newtran = 1f - transition;
-            float newFade01 = (1f - newtran);
             Vector4 vc = Color.White.ToVector4();
-            vc.W = newFade01;
+            vc.W = transition;
             theBatch.Draw(img, rect, recto, new Color(vc));
         }
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-#if NETFX_CORE
-#endif
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;

@@ -27,9 +27,6 @@ namespace TekkyonGirl
         double      iconMenuTime;           // メニューサイン点滅時間
         int         iconMenuPos;            // サインの座標
 
-        bool        menuRFg;                // メニュー選択右判別
-        bool        menuLFg;                // メニュー選択左判別
-
         /// <summary>
         /// コンストラクタ:背景が重いので時間短め
         /// </summary>

@@ -55,7 +55,7 @@ namespace TekkyonGirl
 			{
 				int x = No % xn;
 				int y = No / xn;
-				spBatch.Draw(img, new Rectangle((int)Pos.X, (int)Pos.Y, (int)((float)xs * Scal), (int)((float)ys * Scal)), new Rectangle(x * xs, y * ys, xs, ys), color, rad, org, SpriteEffects.None, 0f);
+				spBatch.Draw(img, new Rectangle((int)Pos.X, (int)Pos.Y, (int)(xs * Scal), (int)(ys * Scal)), new Rectangle(x * xs, y * ys, xs, ys), color, rad, org, SpriteEffects.None, 0f);
 			}
 		}
 	}

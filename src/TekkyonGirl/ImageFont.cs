@@ -151,12 +151,12 @@ class ImageFont
         Rectangle rect = new Rectangle((int)Pos.X,(int)Pos.Y,0,0);
 
         for(int s=0;s<cArr.Length;s++) {
-            int chr = (int)cArr[s];
-            if(  chr < (int)' '
-              || chr -(int)' ' >= CharRects.Length ) {
+            int chr = cArr[s];
+            if(  chr < ' '
+              || chr -' ' >= CharRects.Length ) {
                 continue;
             }
-            Rectangle rect1 = CharRects[chr-(int)' '];
+            Rectangle rect1 = CharRects[chr-' '];
             rect1.Y ++;		//--補正
             rect1.Height = 36;
             if(chr == 32) {

@@ -29,7 +29,6 @@ namespace TekkyonGirl
 		int		menuStorySelNo;
 		int		debugSelNo;
 		int		loadedTime;
-		string gamerStr = "";
 
 		public override void LoadContent()
 		{

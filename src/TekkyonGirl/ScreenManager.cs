@@ -418,11 +418,11 @@ namespace TekkyonGirl {
         public void DrawLine(Vector2 spos, Vector2 epos, int siz, Color col) {
 
             // xの変化量とyの変化量
-            float dx = (float)(epos.X - spos.X);
+            float dx = epos.X - spos.X;
             // The rectangle is placed at the midpoint and rotated about the texture's centre, so
             // the line runs from spos to epos. Example: from (0,0) to (100,0) gives rad 0, length
             // 100 and a rectangle at (50,0), which covers x 0 to 100 with thickness siz.
-            float dy = (float)(epos.Y - spos.Y);
+            float dy = epos.Y - spos.Y;
 
             // ラジアンの作成
             float rad = (float)Math.Atan2(dy, dx);

@@ -218,11 +218,9 @@ namespace TekkyonGirl {
         }
         public void Draw(SpriteBatch spBatch, Vector2 Pos, float Scal, int No, Color color, float rad, Vector2 org) {
             int x, y;
-            // The result equals transition, so the alpha of the given color is replaced by the
-            // fade value.
-            float ts = 1 - (1.0f - transition);
+            // The alpha of the given color is replaced by the fade value.
             Vector4 vec4 = color.ToVector4();
-            vec4.W = ts;
+            vec4.W = transition;
             // Cells are numbered row by row: with xn 4, No 6 is column 2, row 1. A number at or
             // beyond xn * yn draws nothing.
             if (No < xn * yn) {
@@ -238,7 +236,7 @@ namespace TekkyonGirl {
             // Draws the whole image, not a cell, stretched to the full view size at x 0 and the
             // given y, with a fixed alpha and no fade.
             spBatch.Draw(img,
-                    new Rectangle((int)0, (int)Pos.Y, (int)viewWidth, (int)viewHeight),
+                    new Rectangle(0, (int)Pos.Y, (int)viewWidth, (int)viewHeight),
                     new Rectangle(0, 0, img.Width, img.Height),
                     new Color(255, 255, 255, (int)alpha));
 

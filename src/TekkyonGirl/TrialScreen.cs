@@ -107,7 +107,7 @@ namespace TekkyonGirl
             if (bgTitle.Transition == 1)
             {
                 // The prompt uses the fixed coordinates 640, 500, whatever the viewport size.
-                ScreenManager.DrawBallStr("A EXIT", new Vector2(640, 500), Color.GreenYellow); ;
+                ScreenManager.DrawBallStr("A EXIT", new Vector2(640, 500), Color.GreenYellow);
             }
             // Closes the batch opened by spBatchBegin above.
             ScreenManager.SpriteBatch.End();

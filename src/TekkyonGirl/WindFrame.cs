@@ -1,5 +1,3 @@
-#if NETFX_CORE
-#endif
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
