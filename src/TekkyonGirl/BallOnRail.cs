@@ -74,9 +74,9 @@ namespace TekkyonGirl
         private List<Wig> ballWigs = new List<Wig>();
         private Wig ballPlacard = new Wig(1);
         public EnmPlays playmode;
-        public int stargeScore;
-        public int stargeCombo;
-        public string stargeInfo;
+        public int stageScore;
+        public int stageCombo;
+        public string stageInfo;
         public bool vibratFlag;
         public bool waitFlag;
         private int ballSpeedTime;
@@ -151,8 +151,8 @@ namespace TekkyonGirl
             SY = stage.ejectArray[0].Y;
 
             playmode = EnmPlays.EP_GAME_SETS;
-            stargeScore = 0;
-            stargeCombo = 0;
+            stageScore = 0;
+            stageCombo = 0;
             comboCount = 0;
 
             Initialize();
@@ -299,7 +299,7 @@ namespace TekkyonGirl
             if (result)
             {
                 doorTime = gameTime.TotalGameTime.TotalMilliseconds;
-                if (playmode.Equals(EnmPlays.EP_GAVE_MISS) && (BallCount > 0))
+                if (playmode.Equals(EnmPlays.EP_GAME_MISS) && (BallCount > 0))
                 {
                     doorDir = doorDir > 0.0f ? -5 : 5;
                     doorScale = doorScale == 1.0f ? 1.2f : 1.0f;
@@ -394,7 +394,7 @@ namespace TekkyonGirl
                     {
                         if (ballList[i].Score > 0)
                         {
-                            stargeScore += ballList[i].Score;
+                            stageScore += ballList[i].Score;
                             ballList[i].Score = 0;
                         }
                         EraseBall(i);
@@ -484,9 +484,9 @@ namespace TekkyonGirl
                         ballList[i + ((cnt - i) / 2)].Score = (COMB_VALUE + rin) * comboCount;
 
                         // コンボの大きさを保存する へ
-                        if (comboCount > stargeCombo)
+                        if (comboCount > stageCombo)
                         {
-                            stargeCombo = comboCount;
+                            stageCombo = comboCount;
                         }
                         // 消える予定に入る
                         for (; i < cnt; ++i)
@@ -589,7 +589,7 @@ namespace TekkyonGirl
             {
                 if (ballList[index].Alpha == 1.0f)
                 {
-                    playmode = EnmPlays.EP_GAVE_MISS;
+                    playmode = EnmPlays.EP_GAME_MISS;
                     Speed = SPEED_MAX;
                     EraseBall(index);
                     if (BallCount == 0)
@@ -769,7 +769,7 @@ namespace TekkyonGirl
         {
             SpriteBatch spBatch = sm.SpriteBatch;
             sm.spBatchBegin();
-            stargeInfo = ballOnRailMax.ToString() + " MONSTERS  /  " + ballWaveMax.ToString() + " WAVES";
+            stageInfo = ballOnRailMax.ToString() + " MONSTERS  /  " + ballWaveMax.ToString() + " WAVES";
             Vector2 bai = new Vector2(50, 50);
             Vector2 ballcent = new Vector2(ballImg.Width / 2, ballImg.Height / 2);
             Vector2 pedCent = new Vector2(pedestalImg.Width / 2, pedestalImg.Height / 2);

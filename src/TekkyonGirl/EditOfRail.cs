@@ -136,12 +136,12 @@ namespace TekkyonGirl {
             float x = epos.X - spos.X;
             float y = epos.Y - spos.Y;
             float r = (float)Math.Atan2(y, x);
-            float lengh = (float)Math.Sqrt(x * x + y * y);
+            float length = (float)Math.Sqrt(x * x + y * y);
 
             // The texture-center origin centers the box on the midpoint, rotated to the segment
             // angle: from (0,0) to (60,0) gives a 60 by 10 box at (30,0).
             Rectangle r1 = new Rectangle((int)(spos.X + x / 2), (int)(spos.Y + y / 2),
-                (int)lengh, siz);
+                (int)length, siz);
 
             // Black tint on lineTexture; DrawRail uses the same geometry with railTexture in
             // white.
@@ -153,10 +153,10 @@ namespace TekkyonGirl {
             float x = epos.X - spos.X;
             float y = epos.Y - spos.Y;
             float r = (float)Math.Atan2(y, x);
-            float lengh = (float)Math.Sqrt(x * x + y * y);
+            float length = (float)Math.Sqrt(x * x + y * y);
 
             Rectangle r1 = new Rectangle((int)(spos.X + x / 2), (int)(spos.Y + y / 2),
-                (int)lengh, siz);
+                (int)length, siz);
 
             spBatch.Draw(railTexture, r1, new Rectangle(0, 0, railTexture.Width, railTexture.Height),
                 Color.White, r, new Vector2(railTexture.Width / 2, railTexture.Height / 2), SpriteEffects.None, 0);

@@ -83,8 +83,8 @@ public enum EnmPlays
     EP_GAME_CLEAR,
     EP_GAME_RESULT,
     EP_GAME_PAUSE,
-    EP_GAVE_MISS,
-    EP_GAVE_OVER,
+    EP_GAME_MISS,
+    EP_GAME_OVER,
     EP_NEXT_STAGE,
     EP_MAX
 }

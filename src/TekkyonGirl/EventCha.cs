@@ -1,6 +1,6 @@
 /*
  * Draws a story-event character built from separate pieces cut from one image: a body, an eye
- * frame and a mouth frame. Update blinks the eyes on a timer and, while MouseAnim is on, cycles
+ * frame and a mouth frame. Update blinks the eyes on a timer and, while MouthAnim is on, cycles
  * the mouth frames. Draw places the eyes at an offset from the body and the mouth below the eyes.
  */
 using Microsoft.Xna.Framework;
@@ -24,9 +24,9 @@ namespace TekkyonGirl {
             EEC_EYE_2,
             EEC_EYE_3,
             EEC_EYE_4,
-            EEC_MOUSE_1,
-            EEC_MOUSE_2,
-            EEC_MOUSE_3,
+            EEC_MOUTH_1,
+            EEC_MOUTH_2,
+            EEC_MOUTH_3,
             EEC_EYE_SP
         }
         #endregion
@@ -36,16 +36,16 @@ namespace TekkyonGirl {
         double tim1;
         double tim2;
         double tim3;
-        bool bMusAnim;
+        bool bMouthAnim;
         bool bSPEyeAnim;
         SpriteEffects sEffect;
         int animNo;
-        int mouseNo;
+        int mouthNo;
         Rectangle[] CharRects;
         #endregion
         #region パブリック
         #region プロパティ
-        public bool MouseAnim { get { return bMusAnim; } set { bMusAnim = value; } }
+        public bool MouthAnim { get { return bMouthAnim; } set { bMouthAnim = value; } }
         public bool SPEyeAnim { get { return bSPEyeAnim; } set { bSPEyeAnim = value; } }
         #endregion
         #endregion
@@ -80,12 +80,12 @@ namespace TekkyonGirl {
                     bEyeAnim = (animNo == 0) ? false : true;
                 }
             }
-            if (bMusAnim) {
-                // The mouth steps through three frames every 200 ms. When MouseAnim is turned off,
+            if (bMouthAnim) {
+                // The mouth steps through three frames every 200 ms. When MouthAnim is turned off,
                 // the mouth stays on whatever frame it last showed.
                 if ((tim3 + 200) < gameTime.TotalGameTime.TotalMilliseconds) {
                     tim3 = gameTime.TotalGameTime.TotalMilliseconds;
-                    mouseNo = (mouseNo + 1) % 3;
+                    mouthNo = (mouthNo + 1) % 3;
                 }
             }
 
@@ -102,8 +102,8 @@ namespace TekkyonGirl {
             }
             // The mouth is placed directly below the eye offset, lowered by the offset rectangle's
             // height.
-            Vector2 mousePos = new Vector2(eyePos.X, eyePos.Y + CharRects[(int)EnmEventCha.EEC_OFFSET].Height);
-            image.Draw(spBatch, pos + mousePos, CharRects[(int)EnmEventCha.EEC_MOUSE_1 + mouseNo], sEffect);
+            Vector2 mouthPos = new Vector2(eyePos.X, eyePos.Y + CharRects[(int)EnmEventCha.EEC_OFFSET].Height);
+            image.Draw(spBatch, pos + mouthPos, CharRects[(int)EnmEventCha.EEC_MOUTH_1 + mouthNo], sEffect);
         }
         #endregion
     }

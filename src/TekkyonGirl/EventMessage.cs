@@ -80,7 +80,7 @@ namespace TekkyonGirl
         int         scrollTimer;            // 文字送りの時間
         Vector2     scrollPos;              // 文字送りの表示座標
 
-        bool        skepFlag;               // 高速送りフラグ
+        bool        skipFlag;               // 高速送りフラグ
         bool        checkPage;              // 次ページ確認
         bool        checkEnd;               // END確認
 
@@ -93,10 +93,10 @@ namespace TekkyonGirl
             set{ scrollPos = value; }
         }
 
-        public bool SkepFlag
+        public bool SkipFlag
         {
-            get{ return skepFlag; }
-            set{ skepFlag = value; }
+            get{ return skipFlag; }
+            set{ skipFlag = value; }
         }
 
         /// <summary>
@@ -144,14 +144,14 @@ namespace TekkyonGirl
             int ms;
             if (GetMessType().Equals(EnmMessages.EM_SCROLLMESS))
             {
-                int msks = skepFlag ? 25 : 100;
+                int msks = skipFlag ? 25 : 100;
                 if (dScrollTime + msks < gameTime.TotalGameTime.TotalMilliseconds)
                 {
                     dScrollTime = gameTime.TotalGameTime.TotalMilliseconds;
                     scrollValue = scrollValue > 0 ? scrollValue - 1 : 0;
                     scrollTimer = scrollTimer > 0 ? scrollTimer - 1 : 0;
                 }
-                ms = skepFlag ? scrollSpeed / 4 : scrollSpeed;
+                ms = skipFlag ? scrollSpeed / 4 : scrollSpeed;
             }
             else
             {
@@ -160,7 +160,7 @@ namespace TekkyonGirl
                 if (messageStr.Length <= iStrCount)
                 {
                     if (eventCha != null)
-                        eventCha.MouseAnim = false;
+                        eventCha.MouthAnim = false;
                     return;
                 }
                 ms = 100;
@@ -173,7 +173,7 @@ namespace TekkyonGirl
                 for (int i = 0; i < eventChaList.GetListCount(); i++)
                 {
                     EventCha s = (EventCha)eventChaList.GetList(i);
-                    s.MouseAnim = s.Equals(eventCha);
+                    s.MouthAnim = s.Equals(eventCha);
                 }
             }
 
@@ -240,7 +240,7 @@ namespace TekkyonGirl
             {
                 iStrCount = messageStr.Length - 1;
                 if (eventCha != null)
-                    eventCha.MouseAnim = false;
+                    eventCha.MouthAnim = false;
                 return false;
             }
             if (checkEnd) return true;

@@ -45,7 +45,7 @@ namespace TekkyonGirl
 
         double      dWaitTime;          // スタッフロールのSE用イベント時間
         int         waitCount;          // スタッフロールのSE用カウンタ
-        bool        skepFlg;            // スキップ可能フラグ
+        bool        skipFlg;            // スキップ可能フラグ
 
         public GameEvent()
         {
@@ -148,14 +148,14 @@ namespace TekkyonGirl
                     {
                         dWaitTime = gameTime.TotalGameTime.TotalMilliseconds;
                         waitCount++;
-                        skepFlg = waitCount > 5;
+                        skipFlg = waitCount > 5;
                     }
 
                 if (CController.key[0].PadStatJust(CTRL.A) && !IsExiting)
                 {
-                    if (eventMsg.GetScrollMessage() && skepFlg && eventMsg.SkepFlag) return;
+                    if (eventMsg.GetScrollMessage() && skipFlg && eventMsg.SkipFlag) return;
                     AudioManager.PlaySE("decision");
-                    eventMsg.SkepFlag = true;
+                    eventMsg.SkipFlag = true;
                     if (eventMsg.MessageAddNum())
                     {
                         ScreenManager.AddScreen(new GamePlay());
@@ -182,10 +182,10 @@ namespace TekkyonGirl
             eventMsg.Draw(spBatch, col, sca);
             if (eventMsg.GetScrollMessage())
             {
-                if (skepFlg && !eventMsg.SkepFlag) ScreenManager.DrawBallStr("A SKEP", new Vector2(640, 520), Color.GreenYellow);
+                if (skipFlg && !eventMsg.SkipFlag) ScreenManager.DrawBallStr("A SKEP", new Vector2(640, 520), Color.GreenYellow);
                 int lang = 0; if (!ScreenManager.Dat.langFlag) lang = 1;
                 if (checkEnding && waitCount >= 4)
-                    font.DrawStringJ(spBatch, MessageTable.TankYouMessages[lang, 0], 200, 400, Color.Black);
+                    font.DrawStringJ(spBatch, MessageTable.ThankYouMessages[lang, 0], 200, 400, Color.Black);
                 if (checkEnding && waitCount >= 8)
                 {
                     winf.MessageDraw(spBatch, 440, 544, 96);

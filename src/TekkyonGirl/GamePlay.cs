@@ -66,7 +66,7 @@ namespace TekkyonGirl
         private float missDir;
         private float scoreAlpha;
         private bool scoreAnmFlg;
-        private int scoreOldVale;
+        private int scoreOldValue;
         private int oneUpScore;
 
         public GamePlay()
@@ -97,13 +97,13 @@ namespace TekkyonGirl
                 stage.speed = ScreenManager.debugSpeed;
             }
             ballOnRail = new BallOnRail(ScreenManager.Content, ScreenManager.GraphicsDevice.Viewport, stage);
-            ballOnRail.stargeScore = ScreenManager.scoreVal;
-            scoreOldVale = ballOnRail.stargeScore;
+            ballOnRail.stageScore = ScreenManager.scoreVal;
+            scoreOldValue = ballOnRail.stageScore;
             scoreAnmFlg = false;
             players = ScreenManager.players;
             ballOnRail.vibratFlag = ScreenManager.Dat.vibratFlag;
             ballOnRail.waitFlag = false;
-            oneUpScore = (scoreOldVale / ONEUP_VALUE * ONEUP_VALUE) + ONEUP_VALUE;
+            oneUpScore = (scoreOldValue / ONEUP_VALUE * ONEUP_VALUE) + ONEUP_VALUE;
             winf = new WindFrame(ScreenManager.Content, ScreenManager.GraphicsDevice.Viewport);
             winf.SetWinSize(384, 128);
             winSel = new WindFrame(ScreenManager.Content, ScreenManager.GraphicsDevice.Viewport);
@@ -135,7 +135,7 @@ namespace TekkyonGirl
                     {
                         playTime++;
                     }
-                    if (ballOnRail.playmode.Equals(EnmPlays.EP_GAVE_MISS) || ballOnRail.playmode.Equals(EnmPlays.EP_GAME_CLEAR))
+                    if (ballOnRail.playmode.Equals(EnmPlays.EP_GAME_MISS) || ballOnRail.playmode.Equals(EnmPlays.EP_GAME_CLEAR))
                     {
                         lossTime++;
                     }
@@ -169,11 +169,11 @@ namespace TekkyonGirl
                 }
                 ballOnRail.ChainUpdate(gameTime);
 
-                if (scoreOldVale != ballOnRail.stargeScore)
+                if (scoreOldValue != ballOnRail.stageScore)
                 {
                     scoreAnmFlg = true;
                     scoreAlpha = 1;
-                    scoreOldVale = ballOnRail.stargeScore;
+                    scoreOldValue = ballOnRail.stageScore;
                 }
                 if (scoreAnmFlg)
                 {
@@ -201,7 +201,7 @@ namespace TekkyonGirl
                 case EnmPlays.EP_GAME_CLEAR:
                     GameClearControl();
                     break;
-                case EnmPlays.EP_GAVE_MISS:
+                case EnmPlays.EP_GAME_MISS:
                     titleImg.SetFade(EnmTran.ETT_NONE, EnmSpeed.ETT_SLOW);
                     if (ballOnRail.IsBallCount())
                     {
@@ -386,9 +386,9 @@ namespace TekkyonGirl
             {
                 bonus += (60 - (playTime % 60)) * TIME_BONUS;
             }
-            oneupFlg = oneUpScore < (ballOnRail.stargeScore + bonus) ? true : false;
+            oneupFlg = oneUpScore < (ballOnRail.stageScore + bonus) ? true : false;
             players = oneupFlg ? players + 1 : players;
-            score = ballOnRail.stargeScore;
+            score = ballOnRail.stageScore;
             startTime = 0;
 
             int langYelt = ScreenManager.Dat.langFlag ? 0 : 70;
@@ -410,7 +410,7 @@ namespace TekkyonGirl
 
             if (CController.key[0].PadStatJust(CTRL.A) && !IsExiting)
             {
-                ScreenManager.scoreVal = ballOnRail.stargeScore + bonus;
+                ScreenManager.scoreVal = ballOnRail.stageScore + bonus;
                 ScreenManager.players = players;
 
                 if (!ScreenManager.IsEvent)
@@ -466,7 +466,7 @@ namespace TekkyonGirl
             if (players <= 1)
             {
                 ScreenManager.SetGameScene(EnmScenes.ES_GAME_OVER);
-                ballOnRail.playmode = EnmPlays.EP_GAVE_OVER;
+                ballOnRail.playmode = EnmPlays.EP_GAME_OVER;
                 players = 0;
                 ScreenManager.AddScreen(new GameOver());
                 ExitScreen();
@@ -476,8 +476,8 @@ namespace TekkyonGirl
                 players--;
                 ballOnRail.Initialize();
                 ballOnRail.playmode = EnmPlays.EP_GAME_PLAY;
-                ballOnRail.stargeScore = ScreenManager.scoreVal;
-                scoreOldVale = ballOnRail.stargeScore;
+                ballOnRail.stageScore = ScreenManager.scoreVal;
+                scoreOldValue = ballOnRail.stageScore;
                 playTime = 0;
                 lossTime = 0;
                 oukanFlg = false;
@@ -566,12 +566,12 @@ namespace TekkyonGirl
 
                 spFont.DrawStringJ(spBatch, "TIME " + disMin.ToString("00") + ":" + disSec.ToString("00"), 340, 34);
 
-                spFont.DrawStringJ(spBatch, "SCORE " + ballOnRail.stargeScore.ToString("00000"), 580, 34);
+                spFont.DrawStringJ(spBatch, "SCORE " + ballOnRail.stageScore.ToString("00000"), 580, 34);
                 if (scoreAnmFlg)
                 {
-                    Vector4 tagetColor = Color.LightGoldenrodYellow.ToVector4();
-                    tagetColor.W = scoreAlpha;
-                    spFont.DrawStringJF(spBatch, scoreOldVale.ToString().PadLeft(5), new Vector2(664, 32), new Color(tagetColor), 1.2f);
+                    Vector4 targetColor = Color.LightGoldenrodYellow.ToVector4();
+                    targetColor.W = scoreAlpha;
+                    spFont.DrawStringJF(spBatch, scoreOldValue.ToString().PadLeft(5), new Vector2(664, 32), new Color(targetColor), 1.2f);
                 }
                 // ゲーム開始時
                 if (startTime < 3)
@@ -593,7 +593,7 @@ namespace TekkyonGirl
                 case EnmPlays.EP_GAME_CLEAR:
                     titleImg.Draw(spBatch, TitleSize[(int)EnmTitles.ET_GAME_CLEAR], (int)EnmTitles.ET_GAME_CLEAR);
                     break;
-                case EnmPlays.EP_GAVE_MISS:
+                case EnmPlays.EP_GAME_MISS:
                     titleImg.Draw(spBatch, TitleSize[(int)EnmTitles.ET_GAME_MISS], (int)EnmTitles.ET_GAME_MISS, MathHelper.ToRadians(missDir));
                     break;
                 case EnmPlays.EP_GAME_PAUSE:
@@ -647,7 +647,7 @@ namespace TekkyonGirl
                 if (startTime > 2)
                 {
                     spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 3], x, y + 144);
-                    spFont.DrawStringT(spBatch, ballOnRail.stargeCombo.ToString(), 460 + langYelt3, y2 + 144);
+                    spFont.DrawStringT(spBatch, ballOnRail.stageCombo.ToString(), 460 + langYelt3, y2 + 144);
                 }
                 if (startTime > 3)
                 {

@@ -447,7 +447,7 @@ namespace TekkyonGirl
             }
         };
 
-        public static string[,] TankYouMessages = new string[2, 1]
+        public static string[,] ThankYouMessages = new string[2, 1]
         {
             {
                 "最後までゲームを遊んでくれて感謝！"

@@ -122,10 +122,10 @@ namespace TekkyonGirl.Tests
             g.Press(CTRL.A);
             Assert.Equal(EnmPlays.EP_GAME_PLAY, rail.playmode);
             Assert.True(g.Until(() => rail.playmode == EnmPlays.EP_GAME_RESULT, 60 * 120, CTRL.A));
-            Assert.True(rail.stargeScore > 0);
+            Assert.True(rail.stageScore > 0);
             g.Frames(400);
             g.Press(CTRL.A);
-            Assert.True(g.Manager.scoreVal >= rail.stargeScore);
+            Assert.True(g.Manager.scoreVal >= rail.stageScore);
             Assert.Equal(1, g.Manager.stageNo);
             Assert.Equal("GamePlay", g.Stack);
             Assert.NotSame(play, g.Top);
@@ -145,10 +145,10 @@ namespace TekkyonGirl.Tests
             g.Frames(150, false);
             g.Press(CTRL.A, 30);
             g.Press(CTRL.A);
-            Assert.True(g.Until(() => rail.playmode == EnmPlays.EP_GAVE_MISS, 60 * 300));
+            Assert.True(g.Until(() => rail.playmode == EnmPlays.EP_GAME_MISS, 60 * 300));
             Assert.True(g.Until(() => rail.playmode == EnmPlays.EP_GAME_PLAY, 60 * 60));
             Assert.Equal(1, (int)GameFixture.Field(play, "players"));
-            Assert.Equal(4000, rail.stargeScore);
+            Assert.Equal(4000, rail.stageScore);
             Assert.True(g.Until(() => g.Top is GameOver, 60 * 400));
             g.Frames(60);
             g.Press(CTRL.A);

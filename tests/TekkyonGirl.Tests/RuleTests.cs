@@ -206,17 +206,17 @@ namespace TekkyonGirl.Tests
             BallOnRail mixed = StillRail(1, 1, 2);
             Run(mixed, 60);
             Assert.True(mixed.IsBallCount());
-            Assert.Equal(0, mixed.stargeScore);
+            Assert.Equal(0, mixed.stageScore);
 
             BallOnRail rail = StillRail(2, 2, 2);
             Run(rail, 1);
             Ball[] balls = (Ball[])GameFixture.Field(rail, "ballList");
             Assert.All(balls[0..3], b => Assert.True(b.Alpha < 1));
             Assert.Equal(100, balls[1].Score);
-            Assert.Equal(1, rail.stargeCombo);
+            Assert.Equal(1, rail.stageCombo);
             Run(rail, 60);
             Assert.False(rail.IsBallCount());
-            Assert.Equal(100, rail.stargeScore);
+            Assert.Equal(100, rail.stageScore);
             Assert.Equal(EnmPlays.EP_GAME_CLEAR, rail.playmode);
         }
 
@@ -236,7 +236,7 @@ namespace TekkyonGirl.Tests
             Run(rail, 20);
             Assert.True(monster.Alpha < 1);
             Run(rail, 60);
-            Assert.Equal(20, rail.stargeScore);
+            Assert.Equal(20, rail.stageScore);
         }
 
         [Fact]
