@@ -391,8 +391,8 @@ namespace TekkyonGirl
             score = ballOnRail.stageScore;
             startTime = 0;
 
-            int langYelt = ScreenManager.Dat.langFlag ? 0 : 70;
-            winf.SetWinSize(450 + langYelt, 432);
+            int langWidth = ScreenManager.Dat.langFlag ? 0 : 70;
+            winf.SetWinSize(450 + langWidth, 432);
             AudioManager.PlaySE("decision");
             titleImg.SetFade(EnmTran.ETT_OUT, EnmSpeed.ETT_QUICK);
             titleImg.SetScal(EnmTran.ETT_OUT, EnmSpeed.ETT_QUICK);
@@ -514,8 +514,8 @@ namespace TekkyonGirl
             FontManager spFont = ScreenManager.Font;
 
             ScreenManager.spBatchBegin();
-            int langYelt = ScreenManager.Dat.langFlag ? 0 : 1;
-            spFont.DrawStringJ(spBatch, MessageTable.SelectStageNames[langYelt, ScreenManager.stageNo], 60, 34);
+            int lang = ScreenManager.Dat.langFlag ? 0 : 1;
+            spFont.DrawStringJ(spBatch, MessageTable.SelectStageNames[lang, ScreenManager.stageNo], 60, 34);
 
             if (ballOnRail.playmode.Equals(EnmPlays.EP_GAME_SETS))
             {
@@ -532,7 +532,7 @@ namespace TekkyonGirl
                     y = winf.sy + 20;
                     if (!winf.IsOpen())
                     {
-                        string lbName = string.Format(MessageTable.SetsMessages[langYelt, 0], ballOnRail.GetEjectMax());
+                        string lbName = string.Format(MessageTable.SetsMessages[lang, 0], ballOnRail.GetEjectMax());
                         spFont.DrawStringJ(spBatch, lbName, x, y);
                     }
                 }
@@ -546,7 +546,7 @@ namespace TekkyonGirl
                     {
                         int dXPs = !settsYNFlg ? 180 : 48;
                         winSel.MessageDraw(spBatch, x + dXPs, y + 96, 96, 64);
-                        spFont.DrawStringJ(spBatch, MessageTable.SetsMessages[langYelt, 1], x, y);
+                        spFont.DrawStringJ(spBatch, MessageTable.SetsMessages[lang, 1], x, y);
                     }
                 }
             }
@@ -616,69 +616,69 @@ namespace TekkyonGirl
 
             ScreenManager.spBatchBegin();
             titleImg.Draw(spBatch, TitleSize[(int)EnmTitles.ET_GAME_CLEAR], (int)EnmTitles.ET_GAME_CLEAR);
-            int langYelt = ScreenManager.Dat.langFlag ? 0 : 70;
-            winf.MessageDraw(spBatch, 76, 450 + langYelt, 432);
+            int langWidth = ScreenManager.Dat.langFlag ? 0 : 70;
+            winf.MessageDraw(spBatch, 76, 450 + langWidth, 432);
 
             if (!winf.IsOpen())
             {
                 int x = winf.sx + 40;
                 int y = winf.sy + 40;
                 int y2 = winf.sy + 38;
-                int langYelt2 = ScreenManager.Dat.langFlag ? 0 : 1;
-                int langYelt3 = ScreenManager.Dat.langFlag ? 0 : 45;
+                int lang = ScreenManager.Dat.langFlag ? 0 : 1;
+                int langX = ScreenManager.Dat.langFlag ? 0 : 45;
 
-                spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 0], x, y);
+                spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[lang, 0], x, y);
                 if (startTime > 0)
                 {
                     if (startTime < 6)
                     {
                         ScreenManager.DrawBall(new Vector2(winf.sx + 20, winf.sy + 36 + (startTime * 48)));
                     }
-                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 1], x, y + 48);
-                    spFont.DrawStringT(spBatch, score.ToString(), 460 + langYelt3, y2 + 48);
+                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[lang, 1], x, y + 48);
+                    spFont.DrawStringT(spBatch, score.ToString(), 460 + langX, y2 + 48);
                 }
                 if (startTime > 1)
                 {
-                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 2], x, y + 96);
+                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[lang, 2], x, y + 96);
                     int disMin = playTime / 60;
                     int disSec = playTime % 60;
-                    spFont.DrawStringT(spBatch, disMin.ToString("00") + ":" + disSec.ToString("00"), 460 + langYelt3, y2 + 96);
+                    spFont.DrawStringT(spBatch, disMin.ToString("00") + ":" + disSec.ToString("00"), 460 + langX, y2 + 96);
                 }
                 if (startTime > 2)
                 {
-                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 3], x, y + 144);
-                    spFont.DrawStringT(spBatch, ballOnRail.stageCombo.ToString(), 460 + langYelt3, y2 + 144);
+                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[lang, 3], x, y + 144);
+                    spFont.DrawStringT(spBatch, ballOnRail.stageCombo.ToString(), 460 + langX, y2 + 144);
                 }
                 if (startTime > 3)
                 {
-                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 4], x, y + 192);
-                    spFont.DrawStringT(spBatch, players.ToString(), 460 + langYelt3, y2 + 192);
+                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[lang, 4], x, y + 192);
+                    spFont.DrawStringT(spBatch, players.ToString(), 460 + langX, y2 + 192);
                 }
                 if (startTime > 4)
                 {
-                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 5], x, y + 240);
-                    spFont.DrawStringT(spBatch, "+" + bonus.ToString(), 460 + langYelt3, y2 + 240);
+                    spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[lang, 5], x, y + 240);
+                    spFont.DrawStringT(spBatch, "+" + bonus.ToString(), 460 + langX, y2 + 240);
                     if (oneupFlg)
                     {
-                        spBatch.Draw(itemHart, new Vector2(540 + langYelt3, y2 + 192), Color.White);
+                        spBatch.Draw(itemHart, new Vector2(540 + langX, y2 + 192), Color.White);
                     }
 
                     if (ScreenManager.Dat.hiScoreVal < score)
                     {
-                        spFont.DrawStringJR(spBatch, "New Record !", new Vector2(460 + langYelt3 + 24, y + 24), Color.Yellow, -10f);
+                        spFont.DrawStringJR(spBatch, "New Record !", new Vector2(460 + langX + 24, y + 24), Color.Yellow, -10f);
                     }
                 }
                 if (startTime > 5)
                 {
                     if (!ScreenManager.IsEvent)
                     {
-                        spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 7], x - 20, y + 288);
-                        ScreenManager.DrawBallStr("A EXIT", new Vector2(500 + langYelt3, y + 336), Color.GreenYellow);
+                        spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[lang, 7], x - 20, y + 288);
+                        ScreenManager.DrawBallStr("A EXIT", new Vector2(500 + langX, y + 336), Color.GreenYellow);
                     }
                     else
                     {
-                        spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[langYelt2, 6], x - 20, y + 288);
-                        ScreenManager.DrawBallStr("A NEXT", new Vector2(500 + langYelt3, y + 336), Color.GreenYellow);
+                        spFont.DrawStringJ(spBatch, MessageTable.ResultMessages[lang, 6], x - 20, y + 288);
+                        ScreenManager.DrawBallStr("A NEXT", new Vector2(500 + langX, y + 336), Color.GreenYellow);
                     }
                     if (!ScreenManager.trialFlag)
                     {
@@ -687,8 +687,8 @@ namespace TekkyonGirl
                         y = winInfo.sy + 14;
                         if (!winInfo.IsOpen())
                         {
-                            langYelt2 = ScreenManager.Dat.langFlag ? 0 : 1;
-                            spFont.DrawStringJ(spBatch, MessageTable.SetsMessages[langYelt2, 4], x, y);
+                            lang = ScreenManager.Dat.langFlag ? 0 : 1;
+                            spFont.DrawStringJ(spBatch, MessageTable.SetsMessages[lang, 4], x, y);
                         }
                     }
                 }
