@@ -435,7 +435,7 @@ namespace TekkyonGirl
                     BallRevers = !BallRevers;
                 }
                 // いずれかの線に当たったらはじく
-                else if (TryAddBall())
+                else if (TryHitBall())
                 {
                     BVX *= -1;
                     BVY *= -1;
@@ -615,7 +615,7 @@ namespace TekkyonGirl
         /// <summary>
         /// いずれかの線に当たったらはじく
         /// </summary>
-        private bool TryAddBall()
+        private bool TryHitBall()
         {
             bool result = false;
 
@@ -674,7 +674,7 @@ namespace TekkyonGirl
                 }
             }
 
-            // 射出機と球の距離が一定離れたらチェインを戻す(TryAddBall関数内でやらなくてもいいのだが)
+            // 射出機と球の距離が一定離れたらチェインを戻す(TryHitBall関数内でやらなくてもいいのだが)
             float xx = (BX * screenW) - (SX * screenW);
             float yy = (BY * screenH) - (SY * screenH);
             if (CHAIN_LEN < (float)(Math.Sqrt(xx * xx + yy * yy)))
@@ -770,7 +770,7 @@ namespace TekkyonGirl
             SpriteBatch spBatch = sm.SpriteBatch;
             sm.spBatchBegin();
             stageInfo = ballOnRailMax.ToString() + " MONSTERS  /  " + ballWaveMax.ToString() + " WAVES";
-            Vector2 bai = new Vector2(50, 50);
+            Vector2 boardOfs = new Vector2(50, 50);
             Vector2 ballcent = new Vector2(ballImg.Width / 2, ballImg.Height / 2);
             Vector2 pedCent = new Vector2(pedestalImg.Width / 2, pedestalImg.Height / 2);
             Vector2 ofs = new Vector2(0, chaImg.Height / 6);
@@ -779,18 +779,18 @@ namespace TekkyonGirl
             {
                 if (e.type == 0)
                 {
-                    spBatch.Draw(doorBImg, e.vec + bai - dOfs, Color.White);
+                    spBatch.Draw(doorBImg, e.vec + boardOfs - dOfs, Color.White);
                 }
                 else
                 {
                     if (playmode.Equals(EnmPlays.EP_GAME_SETS))
                     {
                         Color col = ejectidx == e.idx ? Color.White : Color.Gray;
-                        spBatch.Draw(pedestalBImg, e.vec + bai + ballcent - pedCent + ofs, col);
+                        spBatch.Draw(pedestalBImg, e.vec + boardOfs + ballcent - pedCent + ofs, col);
                     }
                     else if (ejectidx == e.idx)
                     {
-                        spBatch.Draw(pedestalBImg, e.vec + bai + ballcent - pedCent + ofs, Color.White);
+                        spBatch.Draw(pedestalBImg, e.vec + boardOfs + ballcent - pedCent + ofs, Color.White);
                     }
                 }
             }
@@ -808,11 +808,11 @@ namespace TekkyonGirl
                 for (int i = 0; i <= RailCount; ++i)
                 {
                     Rail srail = railList[i];
-                    Vector2 spos = new Vector2(srail.X * screenW, srail.Y * screenH) + bai;
+                    Vector2 spos = new Vector2(srail.X * screenW, srail.Y * screenH) + boardOfs;
                     if (i < RailCount)
                     {
                         Rail erail = railList[i + 1];
-                        Vector2 epos = new Vector2(erail.X * screenW, erail.Y * screenH) + bai;
+                        Vector2 epos = new Vector2(erail.X * screenW, erail.Y * screenH) + boardOfs;
                         float x = epos.X - spos.X;
                         float y = epos.Y - spos.Y;
                         srad = erad;
@@ -847,7 +847,7 @@ namespace TekkyonGirl
                 sm.spBatchBegin();
             }
             // 穴を描く
-            Vector2 startPos = new Vector2(railList[0].X * screenW, railList[0].Y * screenH) + bai;
+            Vector2 startPos = new Vector2(railList[0].X * screenW, railList[0].Y * screenH) + boardOfs;
             Vector2 holCnt = new Vector2(124 / 2, 132 / 2);
             spBatch.Draw(holeImg, startPos - holCnt,
                         new Rectangle(0, 0, 124, 132), Color.White);
@@ -859,19 +859,19 @@ namespace TekkyonGirl
  
             // 宝箱を描く   
             Vector2 doorCnt = new Vector2(DOOR_WIDTH / 2, DOOR_HEIGHT);
-            doorImg.Draw(spBatch, doorPos + bai - dOfs + doorCnt, doorScale, doorNo, Color.White, MathHelper.ToRadians(doorDir), doorCnt);
+            doorImg.Draw(spBatch, doorPos + boardOfs - dOfs + doorCnt, doorScale, doorNo, Color.White, MathHelper.ToRadians(doorDir), doorCnt);
             if (missCnt > 0 && doorNo == 0)
             {
                 Vector2 ofc = new Vector2(36, 32);
                 int n = missCnt > 2 ? 2 : missCnt - 1;
-                defyImg.Draw(spBatch, doorPos + bai - ofc, doorScale, n, Color.White);
+                defyImg.Draw(spBatch, doorPos + boardOfs - ofc, doorScale, n, Color.White);
             }
             // 金具を描くのだ中心基準のほうが描きやすい
             if (playmode.Equals(EnmPlays.EP_GAME_SETS))
             {
-                chainSt = new Vector2((SX - 0.5f) * screenW, (SY - 0.5f) * screenH) + bai + ballcent;
-                chainEd = new Vector2((BX - 0.5f) * screenW, (BY - 0.5f) * screenH) + bai + ballcent;
-                spBatch.Draw(ballImg, new Vector2((SX - 0.5f) * screenW, (SY - 0.5f) * screenH) + bai, Color.White);
+                chainSt = new Vector2((SX - 0.5f) * screenW, (SY - 0.5f) * screenH) + boardOfs + ballcent;
+                chainEd = new Vector2((BX - 0.5f) * screenW, (BY - 0.5f) * screenH) + boardOfs + ballcent;
+                spBatch.Draw(ballImg, new Vector2((SX - 0.5f) * screenW, (SY - 0.5f) * screenH) + boardOfs, Color.White);
             }
             else
             {
@@ -887,7 +887,7 @@ namespace TekkyonGirl
                     {
                         col.W = ball.Alpha;
                     }
-                    enemyImg.Draw(spBatch, new Vector2(x, y) + bai - ballcent, BALL_SCALE, rc, new Color(col));
+                    enemyImg.Draw(spBatch, new Vector2(x, y) + boardOfs - ballcent, BALL_SCALE, rc, new Color(col));
                     if (ball.GetWigFlag())
                     {
                         Wig bWig = ballWigs[ball.WigIndex];
@@ -900,21 +900,21 @@ namespace TekkyonGirl
                         }
                         if (!bWig.GetPatt1Crush())
                         {
-                            wigImg[bWig.Type].Draw(spBatch, new Vector2(x, y) + bai - (wigOt + bWig.pos0), 
+                            wigImg[bWig.Type].Draw(spBatch, new Vector2(x, y) + boardOfs - (wigOt + bWig.pos0), 
                                 BALL_SCALE, pt, new Color(wCol));
                         }
                         else
                         {
-                            wigsImg[bWig.Type].Draw(spBatch, new Vector2(x, y) + bai - (wigOt + bWig.pos0),
+                            wigsImg[bWig.Type].Draw(spBatch, new Vector2(x, y) + boardOfs - (wigOt + bWig.pos0),
                                 BALL_SCALE, 6, new Color(wCol));
-                            wigsImg[bWig.Type].Draw(spBatch, new Vector2(x, y) + bai - (wigOt + bWig.pos1),
+                            wigsImg[bWig.Type].Draw(spBatch, new Vector2(x, y) + boardOfs - (wigOt + bWig.pos1),
                                 BALL_SCALE, 7, new Color(wCol));
                         }
                     }
                     if (ball.GetPlacard())
                     {
                         Vector2 plcOt = new Vector2(55, 48);
-                        Vector2 pos = new Vector2(x, y) + bai - (plcOt + ballPlacard.pos0);
+                        Vector2 pos = new Vector2(x, y) + boardOfs - (plcOt + ballPlacard.pos0);
                         Vector4 cols = Color.White.ToVector4();
                         if (ballPlacard.Alpha < 1.0f)
                         {
@@ -929,7 +929,7 @@ namespace TekkyonGirl
                 // チェイン
                 int sx = (int)((SX - 0.5f) * screenW) + ballImg.Width / 2;
                 int sy = (int)((SY - 0.5f) * screenH) + ballImg.Height / 2;
-                Vector2 stt = new Vector2(sx, sy) + bai;
+                Vector2 stt = new Vector2(sx, sy) + boardOfs;
 
                 float rad = MathHelper.ToRadians(90.0f + SDir);
                 if (playmode.Equals(EnmPlays.EP_GAME_PLAY) && (BX == SX) && (BY == SY) && waitFlag)
@@ -944,12 +944,12 @@ namespace TekkyonGirl
 
                 if (playmode.Equals(EnmPlays.EP_GAME_PLAY) && waitFlag)
                 {
-                    chainSt = new Vector2((SX - 0.5f) * screenW, (SY - 0.5f) * screenH) + bai + ballcent;
-                    chainEd = new Vector2((BX - 0.5f) * screenW, (BY - 0.5f) * screenH) + bai + ballcent;
+                    chainSt = new Vector2((SX - 0.5f) * screenW, (SY - 0.5f) * screenH) + boardOfs + ballcent;
+                    chainEd = new Vector2((BX - 0.5f) * screenW, (BY - 0.5f) * screenH) + boardOfs + ballcent;
                     chainList.Draw(spBatch);
                 }
                 
-                spBatch.Draw(ballImg, new Vector2((BX - 0.5f) * screenW, (BY - 0.5f) * screenH) + bai, Color.White);
+                spBatch.Draw(ballImg, new Vector2((BX - 0.5f) * screenW, (BY - 0.5f) * screenH) + boardOfs, Color.White);
 
                 // スコアを描く
                 for (int i = 0; i < BallCount; ++i)
@@ -960,7 +960,7 @@ namespace TekkyonGirl
                     if (ball.Score != 0)
                     {
                         font.DrawStringT(spBatch, ball.Score.ToString(),
-                            new Vector2(x, y) + bai - ballcent);
+                            new Vector2(x, y) + boardOfs - ballcent);
                     }
                 }
             }
