@@ -24,11 +24,11 @@ public enum EnmMenus
 public enum EnmOptions
 {
     EO_SOUND_ONOFF,
-    EO_SOUND_VOLUM,
+    EO_SOUND_VOLUME,
     EO_VIBRAT_ONOFF,
     EO_LANGUAGE,
     EO_BACK_MENU,
-    EM_MAX,
+    EO_MAX,
 }
 
 public enum EnmTran

@@ -40,7 +40,7 @@ namespace TekkyonGirl
 			winfS = new WindFrame(ScreenManager.Content,ScreenManager.GraphicsDevice.Viewport);
 			winInfo = new WindFrame(ScreenManager.Content, ScreenManager.GraphicsDevice.Viewport);
 			winInfo.SetWinSize(312, 48);
-			menuSelNo = ScreenManager.selecMenu;
+			menuSelNo = ScreenManager.selectMenu;
 			ScreenManager.DebugStage(ScreenManager.Dat.stageNo);
 			base.LoadContent();
 		}
@@ -234,7 +234,7 @@ namespace TekkyonGirl
 							ScreenManager.AddScreen(new OptionScreen());
 							break;
 					}
-					ScreenManager.selecMenu = menuSelNo;
+					ScreenManager.selectMenu = menuSelNo;
 					AudioManager.PlaySE("decision");
 					ScreenManager.loadedFlag = false;
 				}

@@ -40,7 +40,7 @@ namespace TekkyonGirl
 			winInfo.Update(gameTime);
 
 			if (CController.key[0].PadStatRepeat(CTRL.DUP)) {
-				menuSelNo = (menuSelNo == 0)? (int)EnmOptions.EM_MAX: menuSelNo;
+				menuSelNo = (menuSelNo == 0)? (int)EnmOptions.EO_MAX: menuSelNo;
 				menuSelNo --;
 				if (menuSelNo == (int)EnmOptions.EO_BACK_MENU) {
 					winInfo.SetWinSize(288, 48);
@@ -51,7 +51,7 @@ namespace TekkyonGirl
 			}
 			
 			if (CController.key[0].PadStatRepeat(CTRL.DDOWN)) {
-				menuSelNo = ++menuSelNo % (int)EnmOptions.EM_MAX;
+				menuSelNo = ++menuSelNo % (int)EnmOptions.EO_MAX;
 				if (menuSelNo == (int)EnmOptions.EO_BACK_MENU) {
 					winInfo.SetWinSize(288, 48);
 				}
@@ -72,7 +72,7 @@ namespace TekkyonGirl
 						AudioManager.Pause();
 					}
 					break;
-				case EnmOptions.EO_SOUND_VOLUM:
+				case EnmOptions.EO_SOUND_VOLUME:
 					if (CController.key[0].PadStatRepeat(CTRL.DRIGHT)) {
 						dat.soundVal = (dat.soundVal+1 < 100) ? dat.soundVal + 1: 100;
 					} else {

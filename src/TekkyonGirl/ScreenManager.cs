@@ -50,7 +50,7 @@ namespace TekkyonGirl {
         public int scoreVal;
         public int selectNo;
         public int selectMax;
-        public int selecMenu;
+        public int selectMenu;
         public bool debugFlag;
         public bool loadedFlag;
         public bool paused;

@@ -81,7 +81,7 @@ namespace TekkyonGirl.Tests
             Manager.Dat.Copy(new SaveData());
             Manager.UnlockStage(2);
             Manager.debugFlag = Manager.loadedFlag = Manager.TraceEnabled = false;
-            Manager.selecMenu = Manager.selectNo = Manager.selectMax = 0;
+            Manager.selectMenu = Manager.selectNo = Manager.selectMax = 0;
             Manager.ContDat(false);
             Manager.OptionDat(new SaveData());
             Manager.AddScreen(new BackgroundScreen());
