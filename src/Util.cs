@@ -9,11 +9,9 @@ using Microsoft.Xna.Framework.GamerServices;
 public class Util {
     private static Random random = new Random();
 
-    public static void setFrameRate(Game game, int frameRate) {
+    public static void setFrameRate(Game game, int frameMilliseconds) {
         game.IsFixedTimeStep = true;
-        // TimeSpan ticks are 100 ns, so frameRate is read as milliseconds per frame: 16 gives
-        // 160000 ticks, which is 16 ms.
-        game.TargetElapsedTime = new TimeSpan(frameRate * 10000);
+        game.TargetElapsedTime = new TimeSpan(frameMilliseconds * TimeSpan.TicksPerMillisecond);
     }
 
     public static void ShowMessageDialog(PlayerIndex index, string title, string text) {
