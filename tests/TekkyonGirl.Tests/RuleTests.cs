@@ -1,5 +1,5 @@
 /*
- * The rules that the jobs rest on: stage data, save data, progress, storage failure, screen
+ * The rules that the game rests on: stage data, save data, progress, storage failure, screen
  * transitions, input, and the monsters' and wigs' rules in play.
  */
 using System;

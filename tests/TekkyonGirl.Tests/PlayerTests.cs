@@ -1,5 +1,5 @@
 /*
- * One short test for each job of ../shared/JOBS.md, through the real game as Main starts it.
+ * One short test for each thing the game offers a player, through the real game as Main starts it.
  */
 using System;
 using System.Globalization;
@@ -13,11 +13,11 @@ using Xunit;
 namespace TekkyonGirl.Tests
 {
     [Collection("game")]
-    public class JobTests
+    public class PlayerTests
     {
         readonly GameFixture g;
 
-        public JobTests(GameFixture fixture)
+        public PlayerTests(GameFixture fixture)
         {
             g = fixture;
         }
