@@ -294,9 +294,8 @@ namespace TekkyonGirl
 
             dragonDir = (dragonDir + 2.0f) % 360.0f;
 
-            result = (doorTime + 100) < gameTime.TotalGameTime.TotalMilliseconds;
             // ゲームミスの判定・扉も揺らす
-            if (result)
+            if ((doorTime + 100) < gameTime.TotalGameTime.TotalMilliseconds)
             {
                 doorTime = gameTime.TotalGameTime.TotalMilliseconds;
                 if (playmode.Equals(EnmPlays.EP_GAME_MISS) && (BallCount > 0))
@@ -385,12 +384,10 @@ namespace TekkyonGirl
                         ball.SetPlacard(false);
                     }
                 }
-                result = ballList[i].Alpha < 1.0f;
-                if (result)
+                if (ballList[i].Alpha < 1.0f)
                 {
                     ballList[i].Alpha -= 0.02f;
-                    result = ballList[i].Alpha <= 0.0f;
-                    if (result)
+                    if (ballList[i].Alpha <= 0.0f)
                     {
                         if (ballList[i].Score > 0)
                         {
@@ -418,16 +415,14 @@ namespace TekkyonGirl
                 }
             }
 
-            result = BallReady;
-            if (!result)
+            if (!BallReady)
             {
                 // 線の線分に当たったかを判定する
                 BX += BVX;
                 BY += BVY;
 
                 // 画面外に出たら
-                result = ((BX < -1.0f) || (BX >= MAX_X + 1) || (BY < -1.0f) || (BY >= MAX_Y + 1));
-                if (result)
+                if ((BX < -1.0f) || (BX >= MAX_X + 1) || (BY < -1.0f) || (BY >= MAX_Y + 1))
                 {
                     // 画面外に出たら
                     BVX *= -1;
@@ -444,8 +439,7 @@ namespace TekkyonGirl
                 // 射出された弾が射出機に戻ったかを判定
                 float x = BX - SX;
                 float y = BY - SY;
-                result = BallRevers && ((x * x) + (y * y) < 1.0f);
-                if (result)
+                if (BallRevers && ((x * x) + (y * y) < 1.0f))
                 {
                     InitBall();
                 }
