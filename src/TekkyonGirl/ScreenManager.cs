@@ -76,12 +76,6 @@ namespace TekkyonGirl {
         /// </summary>
         public bool[] selectLockTbl = new bool[MessageTable.SelectStageNames.GetLength(1)];
 
-        public Game Game {
-            get { return base.Game; }
-        }
-        public GraphicsDevice GraphicsDevice {
-            get { return base.GraphicsDevice; }
-        }
         public ContentManager Content {
             get { return content; }
         }
