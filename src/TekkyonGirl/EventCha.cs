@@ -33,9 +33,9 @@ namespace TekkyonGirl {
         #region 定数・変数
         #region プライベート
         bool bEyeAnim;
-        double tim1;
-        double tim2;
-        double tim3;
+        double blinkTime;
+        double eyeTime;
+        double mouthTime;
         bool bMouthAnim;
         bool bSPEyeAnim;
         SpriteEffects sEffect;
@@ -67,13 +67,13 @@ namespace TekkyonGirl {
         #region メソッド
         public override void Update(GameTime gameTime) {
             // A blink starts once more than 5 seconds of game time have passed since the last one.
-            if ((tim1 + 5000) < gameTime.TotalGameTime.TotalMilliseconds) {
-                tim1 = gameTime.TotalGameTime.TotalMilliseconds;
+            if ((blinkTime + 5000) < gameTime.TotalGameTime.TotalMilliseconds) {
+                blinkTime = gameTime.TotalGameTime.TotalMilliseconds;
                 bEyeAnim = true;
             }
             if (bEyeAnim) {
-                if ((tim2 + 100) < gameTime.TotalGameTime.TotalMilliseconds) {
-                    tim2 = gameTime.TotalGameTime.TotalMilliseconds;
+                if ((eyeTime + 100) < gameTime.TotalGameTime.TotalMilliseconds) {
+                    eyeTime = gameTime.TotalGameTime.TotalMilliseconds;
                     // Every 100 ms the eye frame steps 1, 2, 3 and then back to 0, which ends the
                     // blink; one blink takes about 400 ms.
                     animNo = (animNo + 1) % 4;
@@ -83,8 +83,8 @@ namespace TekkyonGirl {
             if (bMouthAnim) {
                 // The mouth steps through three frames every 200 ms. When MouthAnim is turned off,
                 // the mouth stays on whatever frame it last showed.
-                if ((tim3 + 200) < gameTime.TotalGameTime.TotalMilliseconds) {
-                    tim3 = gameTime.TotalGameTime.TotalMilliseconds;
+                if ((mouthTime + 200) < gameTime.TotalGameTime.TotalMilliseconds) {
+                    mouthTime = gameTime.TotalGameTime.TotalMilliseconds;
                     mouthNo = (mouthNo + 1) % 3;
                 }
             }
